@@ -32,7 +32,7 @@ public class EndScreenMenu : MonoBehaviour
     {
         Debug.Log(GameManagerRender.Level.GameStatus);
         ResizeMenu(GameManagerRender.Level.GameStatus);
-        if (GameManagerRender.Level.GameStatus == GameStatus.GameComplete)
+        if (GameManagerRender.Level.GameStatus == GameStatus.LevelPassed)
         {
             score.text = string.Format("{0}", MapGenerator.amountOfMoves);
             stars.Reverse();

@@ -1,0 +1,6 @@
+public enum ColorBlindMode
+{
+    None,
+    Protonopia_Deuteranopia,
+    Tritanopia
+}

@@ -1,0 +1,6 @@
+public enum DifficultyLevel
+{
+    Easy = 1,
+    Medium = 2,
+    Hell = 3
+}

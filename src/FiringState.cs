@@ -1,0 +1,6 @@
+public enum FiringState
+{
+    Initial,
+    ChooseAngle,
+    ChooseForce
+}

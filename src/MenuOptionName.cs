@@ -1,0 +1,8 @@
+public enum MenuOptionName
+{
+    None,
+    MusicVolume,
+    SoundEffects,
+    TextToSpeech,
+    AutoScroll
+}

@@ -1,0 +1,9 @@
+public enum MenuOptionType
+{
+    Button,
+    BackButton,
+    Toggle,
+    Slider,
+    IncrementOrDecrement,
+    DifficultyLevel
+}

@@ -1,0 +1,6 @@
+public enum MenuType
+{
+    Main,
+    Pause,
+    End
+}
