@@ -84,7 +84,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        private const float Touch = 0.01f, Step = 0.1f;
+        private const float TouchGap = 0.01f, Step = 0.1f;
 
         private struct Box
         {
@@ -177,7 +177,7 @@ namespace UnityEngine
                     }
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;
                     float gap = boxes[i].Gap(boxes[j]);
-                    if (trigger ? gap < 0f : gap <= Touch)
+                    if (trigger ? gap < 0f : gap <= TouchGap)
                     {
                         now.Add((cols[i], cols[j], trigger));
                     }
