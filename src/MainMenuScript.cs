@@ -151,7 +151,7 @@ public class MainMenuScript : MonoBehaviour {
     }
 
     IEnumerator WaitForKey() { //Executes if user presses a key
-        while (!keyEvent.isKey) {
+        while (waitingforKey) {
             yield return null;
         }
     }
@@ -234,6 +234,7 @@ public class MainMenuScript : MonoBehaviour {
         
         // Set the settings.
         GameManagerRender.Settings = new Settings(autoScroll, colorBlindMode, interactionKey, menuKey, musicVolume, scrollKeyDown, scrollKeyUp, scrollTime, soundEffectsVolume, textToSpeech);
+        colorBlindModeIndex = GlobalConstants.ColorBlindModes.IndexOf(colorBlindMode.ToString());
     }
 
     /// <summary>
@@ -248,7 +249,7 @@ public class MainMenuScript : MonoBehaviour {
             Toggle[] autoScrollToggles = new Toggle[] { };
             
             // Get all toggles of the group.
-            autoScrollToggles = autoScrollToggleGroup.GetComponentsInChildren<Toggle>();
+            autoScrollToggles = autoScrollToggleGroup.GetComponentsInChildren<Toggle>(true);
 
             if (autoScrollToggles.Length > 0) {
                 var autoScroll = GameManagerRender.Settings.AutoScroll;
