@@ -10,10 +10,10 @@ public class MusicManager : MonoBehaviour
 {
     #region INSTANCE VARIABLES
     /// <summary>
-    /// This is an instance field, so the check in Awake sees only what this component holds: null
-    /// makes it claim itself, and a different manager makes it destroy itself.
+    /// Shared by all instances, so the check in Awake sees the manager kept from an earlier scene:
+    /// null makes this one claim itself, and a different, living manager makes it destroy itself.
     /// </summary>
-    public MusicManager musMan;
+    public static MusicManager musMan;
     public AudioSource audioSource;
     public AudioClip menuMusic;
     public AudioClip mainMusic;
