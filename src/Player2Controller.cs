@@ -73,9 +73,9 @@ public class Player2Controller : MonoBehaviour
             FlipSprite();
         }
 
-        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.right * transform.localRotation.x, 1f, obstacleLayer);
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.right * transform.localScale.x, 1f, obstacleLayer);
 
-        if (hit)
+        if (hit && !isGrabbing)
         {
             parent = hit.transform.parent;
         }
