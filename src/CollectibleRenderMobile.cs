@@ -53,7 +53,7 @@ public class CollectibleRenderMobile : MonoBehaviour
     {
         if (audioSrc != null)
         {
-            audioSrc.volume = (GameManagerRender.Settings.SoundEffectsVolume * 0.25f);
+            audioSrc.volume = (GameManagerRenderMobile.Settings.SoundEffectsVolume * 0.25f);
         }
     }
 
