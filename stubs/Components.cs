@@ -38,6 +38,8 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => values[name] = value;
 
+        public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
+
         public void SetTrigger(string name) => values[name] = true;
 
         public void Play(string stateName)

@@ -1,0 +1,60 @@
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Scene 4, "Multiplayer": the Easy level without its start panel, with player 2, which spawns at the
+/// rooms' spawnPointMP, walks with the Horizontal axis and grabs with Grab; the first room holds a box on
+/// the obstacle layer at x = 7 (short of the enemy's beat) for it to carry. MPStart starts the music and the curtain; the map allows
+/// input after its first fade. The enemy and the platforms carry the editor's border aid.
+/// </summary>
+public static class MultiplayerScene
+{
+    public const int ObstacleLayer = 9;
+
+    public static void Build()
+    {
+        PlayerRender player1 = LevelScene.Build(DifficultyLevel.Easy, false);
+        var map = GameObject.FindGameObjectWithTag(GlobalConstants.TagMapGenerator).GetComponent<MapGenerator>();
+        GameObject player2 = LevelScene.Put("Player 2", null, 5.5f, 0.5f, null, 0, false);
+        player2.AddComponent<Rigidbody2D>();
+        player2.AddComponent<BoxCollider2D>();
+        player2.AddComponent<Animator>();
+        map.player2Render = player2.Add<Player2Controller>("obstacleLayer", (LayerMask)(1 << ObstacleLayer),
+            "GroundCheck", LevelScene.Put("Ground Check", player2.transform, 0, -0.5f).transform,
+            "groundLayer", (LayerMask)(1 << LevelScene.GroundLayer), "player1", player1);
+        foreach (Transform variant in map.transform.Find("Room 1"))
+        {
+            LevelScene.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
+        }
+        Builder.Object("MP Start").Add<MPStart>("startAnim", GameObject.Find("Cutscene").GetComponent<Animator>());
+        foreach (MonoBehaviour mover in map.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            if (mover is Enemy || mover is MovingPlatform || mover is MovingPlatformVertical)
+            {
+                mover.gameObject.AddComponent<DrawMovementPositionBorders>();
+            }
+        }
+    }
+}
+
+/// <summary>
+/// The multiplayer part of the report: player 2's place and facing, whether it holds (and carries)
+/// something, and the curtain.
+/// </summary>
+public static partial class Report
+{
+    static partial void Multiplayer(StringBuilder sb)
+    {
+        var start = Object.FindObjectsOfType(typeof(MPStart)).FirstOrDefault() as MPStart;
+        Player2Controller p2 = start ? (Object.FindObjectsOfType(typeof(MapGenerator)).First() as MapGenerator).player2Render : null;
+        if (p2)
+        {
+            Transform t = p2.transform;
+            string carries = string.Join(", ", t.Cast<Transform>().Where(c => c.gameObject.layer == MultiplayerScene.ObstacleLayer).Select(c => c.name));
+            sb.AppendLine($"player 2: ({t.position.x:0.00}, {t.position.y:0.00}){(p2.gameObject.activeSelf ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
+                + $"  holding {(Peek<bool>(p2, "isGrabbing") ? "yes" : "no")}  carries {(carries.Length > 0 ? carries : "nothing")}"
+                + $"  curtain {(Peek<Animator>(start, "startAnim").GetBool("Begin") ? "begun" : "closed")}");
+        }
+    }
+}

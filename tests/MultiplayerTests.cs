@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// G22–G25: the example's Multiplayer scene (scene 4) played with the axis and the Grab button, the
+/// levels' scenery seen in it, and the cutscene, walkers and editor aid on their smallest setups.
+/// </summary>
+public class MultiplayerTests
+{
+    private static float R(float v) => MathF.Round(v, 3);
+
+    // Picks Multiplayer from the main menu (scroll time 0.5 s) and waits out the first fade.
+    private static MapGenerator ToMultiplayer(string prefs = "")
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllText(path, "ScrollTime=0.5\n" + prefs);
+        Game.Start(prefs: path);
+        Game.Wait(0.5f);
+        Game.Press(KeyCode.Space);
+        Game.Wait(1.1f);
+        return Game.Find<MapGenerator>();
+    }
+
+    // Player 2 walks right from its spawn until the obstacle stops it, and grabs it.
+    private static Transform WalkToTheObstacleAndGrab(Transform p2)
+    {
+        Input.SetAxis("Horizontal", 1);
+        Game.Wait(0.3f);
+        Assert.False(GameManagerRender.Instance.TimeStop);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetButton("Grab", true);
+        Engine.Step();
+        Assert.Equal(6f, R(p2.position.x));
+        return p2.Cast<Transform>().Single(t => t.name == "Obstacle");
+    }
+
+    [Fact]
+    public void G22PlayerTwoTurnsRespawnsAtItsSpawnGrabsAndCarriesSlower()
+    {
+        MapGenerator map = ToMultiplayer();
+        RoomVariant room = map.SelectedRoomVariants[0];
+        Transform p2 = map.player2Render.transform;
+        AudioSource music = GameObject.FindGameObjectWithTag("Zounds").GetComponent<AudioSource>();
+        Assert.Equal((4, "Game Music", true, true), (SceneManager.GetActiveScene().buildIndex, music.clip.name, music.isPlaying,
+            GameObject.Find("Cutscene").GetComponent<Animator>().GetBool("Begin")));
+        Assert.Equal((room.spawnPoint.position, room.spawnPointMP.position), (Game.Find<PlayerRender>().transform.position, p2.position));
+        Assert.True(GameManagerRender.Instance.TimeStop);
+
+        Input.SetAxis("Horizontal", -1);
+        Engine.Step();
+        Assert.Equal((5.3f, -1f), (R(p2.position.x), p2.localScale.x));
+        Input.SetAxis("Horizontal", 0);
+        Game.Find<PlayerRender>().TakeDamage(); // as spikes, an enemy or a fall zone do
+        Game.Wait(1.1f);
+        Assert.Equal(room.spawnPointMP.position, p2.position);
+
+        Transform obstacle = WalkToTheObstacleAndGrab(p2);
+        Assert.Equal(1f, p2.localScale.x);
+        Assert.True(GameManagerRender.Instance.TimeStop);
+
+        Input.SetAxis("Horizontal", -1);
+        Game.Wait(0.1f);
+        Assert.Equal((5.333f, 6.333f, 1f), (R(p2.position.x), R(obstacle.position.x), p2.localScale.x)); // 0.133 a frame
+        Input.SetAxis("Horizontal", 0);
+        Input.SetButton("Grab", false);
+        Engine.Step();
+        Input.SetAxis("Horizontal", 1);
+        Engine.Step();
+        Assert.Equal(5.533f, R(p2.position.x)); // let go: back to 0.2 a frame
+    }
+
+    // Fails while Player2Controller takes the hit's parent every frame: once held, that is player 2 itself.
+    [Fact]
+    public void LettingGoLeavesTheObstacleInItsRoom()
+    {
+        MapGenerator map = ToMultiplayer();
+        Transform room = map.SelectedRoomVariants[0].transform;
+        Transform obstacle = WalkToTheObstacleAndGrab(map.player2Render.transform);
+        Input.SetButton("Grab", false);
+        Engine.Step();
+        Assert.Equal(room.name, obstacle.parent.name);
+    }
+
+    [Fact]
+    public void G23SceneryShowsTheModesBackgroundShiftsAgainstTheCameraAndHangsOnIt()
+    {
+        ToMultiplayer("ColorBlindMode=Tritanopia");
+        Transform camera = Camera.main.transform;
+        var background = (BackgroundColorBlindMode)Assert.Single(Object.FindObjectsOfType(typeof(BackgroundColorBlindMode)));
+        Assert.Equal(ColorBlindMode.Tritanopia, background.colorBlindMode);
+        Assert.Equal(Game.Find<PlayerRender>().transform.position + new Vector3(0, 0, -10), camera.position);
+        // The camera went from x 0 to the player's 4 once: each layer moved back 2% of 4 × its parallax scale (−z).
+        Assert.Equal((-0.16f, -0.08f), (R(background.transform.position.x), R(GameObject.Find("Clouds").transform.position.x)));
+
+        SpriteCycle strip = Game.Find<SpriteCycle>();
+        Assert.Equal(new[] { 2f, 12f, 22f }, strip.spriteRenderers.Select(s => R(s.transform.localPosition.x)));
+        Assert.Equal(0.1f, R(strip.transform.localPosition.y));
+        strip.position = -15;
+        Assert.Equal(new[] { 15f, -5f, 5f }, strip.spriteRenderers.Select(s => R(s.transform.localPosition.x)));
+
+        Transform back = GameObject.Find("Static Background").transform, sun = GameObject.Find("Sun").transform;
+        Assert.Equal((camera, new Vector3(0, 0, 20), camera, new Vector3(0, 2.8f, 20)), (back.parent, back.localPosition, sun.parent, sun.localPosition));
+    }
+
+    [Fact]
+    public void G24CutsceneHidesThePlayersUntilItStartsAndTheWalkersMove()
+    {
+        Engine.Reset();
+        GameObject player = new GameObject("Player"), player2 = new GameObject("Player 2"), walker = new GameObject("Cutscene Player");
+        walker.SetActive(false);
+        Animator anim = walker.AddComponent<Animator>();
+        walker.AddComponent<CharacterMotion>();
+        GameObject cutscene = new GameObject("Cutscene");
+        cutscene.Add<introcutscene>("player", walker, "actualPlayer", player, "actualPlayer2", player2, "playerAnim", anim);
+        new GameObject("Ground") { tag = "Ground" }.AddComponent<BoxCollider2D>().size = new Vector2(10, 1);
+        GameObject jumper = new GameObject("Jumper");
+        jumper.transform.position = new Vector3(0, 1, 0);
+        jumper.AddComponent<BoxCollider2D>();
+        Rigidbody2D body = jumper.AddComponent<Rigidbody2D>();
+        jumper.Add<Player2Manager>("speed", 0.1f, "jumpForce", 5f);
+        GameObject hero = new GameObject("Hero") { tag = "Player" };
+        hero.transform.position = new Vector3(20, 5, 0);
+        hero.AddComponent<Rigidbody2D>().gravityScale = 0;
+        CapsuleCollider2D capsule = hero.AddComponent<CapsuleCollider2D>();
+        GameObject delet = new GameObject("DELET");
+        delet.transform.position = hero.transform.position;
+        delet.AddComponent<BoxCollider2D>().isTrigger = true;
+        delet.AddComponent<DELET>();
+        Engine.Step();
+        Assert.Equal((false, false, false), (player.activeSelf, player2.activeSelf, capsule.enabled));
+
+        cutscene.SendMessage("StartCutscene"); // the cutscene's animation event
+        player.SetActive(true);
+        Input.SetAxis("Horizontal", -0.6f);
+        Input.SetButton("Jump", true);
+        Engine.Step();
+        Assert.Equal((true, true, true), (player.activeSelf, walker.activeSelf, anim.GetBool("Started")));
+        Assert.Equal((180f, 0.6f), (MathF.Round(walker.transform.localEulerAngles.y), anim.GetFloat("Forward")));
+        Assert.Equal((-0.06f, 5f), (R(jumper.transform.position.x), body.velocity.y));
+    }
+
+    [Fact]
+    public void G25EditorDrawsTheEnemysAndTheLiftsRangeAsAHalfTransparentRedBox()
+    {
+        Engine.Reset();
+        MultiplayerScene.Build();
+        Transform map = GameObject.FindGameObjectWithTag("MapGenerator").transform;
+        Enemy enemy = map.GetComponentsInChildren<Enemy>(true)[0].Set("leftLimit", -1f, "rightLimit", 3f);
+        Vector3 p = enemy.transform.position;
+        Assert.Equal((R(p.x + 1), R(p.y - 0.5f + 0.174f), 5f, 0.35f), Gizmo(enemy.gameObject)); // sprite 1 × 1
+        MovingPlatformVertical lift = map.GetComponentsInChildren<MovingPlatformVertical>(true)[0].Set("topLimit", 2f, "bottomLimit", 0f);
+        p = lift.transform.position;
+        Assert.Equal((R(p.x), R(p.y + 0.924f), 2f, 2.35f), Gizmo(lift.gameObject)); // sprite 2 × 0.5
+        Color c = Gizmos.LastColor;
+        Assert.Equal((1f, 0f, 0f, 0.5f), (c.r, c.g, c.b, c.a));
+    }
+
+    // The editor after a limit was changed and the object selected: OnValidate, then OnDrawGizmosSelected; the box drawn.
+    private static (float, float, float, float) Gizmo(GameObject go)
+    {
+        Engine.EditorMessage(go, "OnValidate");
+        Engine.EditorMessage(go, "OnDrawGizmosSelected");
+        return (R(Gizmos.LastCenter.x), R(Gizmos.LastCenter.y), R(Gizmos.LastSize.x), R(Gizmos.LastSize.y));
+    }
+}
