@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,12 +15,36 @@ using Xunit;
 public static class Game
 {
     /// <summary>
-    /// Resets the engine, keeps settings in the given prefs file (a fresh one when none), registers the
-    /// build, loads scene 0 and runs its first frame.
+    /// The scripts' static fields with the values a fresh process starts with.
+    /// </summary>
+    private static readonly List<(FieldInfo, object)> statics = new List<(FieldInfo, object)>();
+
+    static Game()
+    {
+        foreach (Type type in typeof(GameManagerRender).Assembly.GetTypes())
+        {
+            RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters)
+                {
+                    statics.Add((f, f.GetValue(null)));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Resets the engine and the scripts' statics as a fresh process has them, keeps settings in the given
+    /// prefs file (a fresh one when none), registers the build, loads scene 0 and runs its first frame.
     /// </summary>
     public static void Start(bool mobile = false, string prefs = null)
     {
         Engine.Reset();
+        foreach (var (field, value) in statics)
+        {
+            field.SetValue(null, value);
+        }
         PlayerPrefs.FilePath = prefs ?? Path.GetTempFileName();
         if (prefs == null)
         {
@@ -45,9 +73,9 @@ public static class Game
         Engine.Run(seconds);
     }
 
-    public static T Find<T>() where T : Object
+    public static T Find<T>() where T : UnityEngine.Object
     {
-        var found = Object.FindObjectsOfType(typeof(T));
+        var found = UnityEngine.Object.FindObjectsOfType(typeof(T));
         return found.Length > 0 ? (T)found[0] : null;
     }
 }
