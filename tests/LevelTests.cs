@@ -389,6 +389,30 @@ public class LevelTests
         Assert.Equal(new[] { 1f, 1f, 0.2f }, menu.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Star")).Select(i => (float)Math.Round(i.color.a, 2)));
     }
 
+    // The other bands of the same rule: less than 2 moves over the average earn 3 stars, more than 5 earn 1
+    // (hops in the last room are not counted).
+    [Fact]
+    public void TheStarsFollowTheMovesOverTheAverage()
+    {
+        foreach (var (over, stars) in new[] { (1, 3), (6, 1) })
+        {
+            Play();
+            Begin();
+            Hop(5, 3);
+            NextRoom(false);
+            NextRoom();
+            Hop(0, 0, 4);
+            NextRoom(false);
+            Hop(0, 0, 4);
+            NextRoom(false);
+            MapGenerator.amountOfMoves = map.RoomsForCalculatingMoves.Sum(r => r.averageAmountOfMoves) + over;
+            Hop(0, 0);
+
+            Assert.Equal("Congratulations! Level Passed!", EndText);
+            Assert.Equal((stars, stars), (EndScreenMenu.amountOfStarsToDisplay, GameManagerRender.HighScore.Score));
+        }
+    }
+
     [Fact]
     public void G20_TheEndScreenReplaysTheLevelOrGoesBackToTheMainMenu()
     {

@@ -52,7 +52,7 @@ public class MenuTests
     private static string Color(Graphic graphic) => graphic.color.ToString().Substring(0, 7);
 
     [Fact]
-    public void G1StartLoadsSettingsPlaysTheMenuTrackAndScrollsTheMainMenu()
+    public void G1_StartLoadsSettingsPlaysTheMenuTrackAndScrollsTheMainMenu()
     {
         Start("ScrollTime=1\nMusicVolume=2");
         AudioSource music = GameObject.FindGameObjectWithTag("Zounds").GetComponent<AudioSource>();
@@ -65,7 +65,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G2TheInteractionKeyPicksAndTheScrollKeysMoveWhenAutoScrollIsOff()
+    public void G2_TheInteractionKeyPicksAndTheScrollKeysMoveWhenAutoScrollIsOff()
     {
         Start();
         Pick("Play");
@@ -91,7 +91,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G3SettingsShowKeysAndColourBlindModeOnlyFromTheMainMenuAndBackSaves()
+    public void G3_SettingsShowKeysAndColourBlindModeOnlyFromTheMainMenuAndBackSaves()
     {
         string prefs = Start();
         Pick("Settings");
@@ -108,7 +108,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G4TheArrowsStepTheScrollTimeAndATypedValueIsClamped()
+    public void G4_TheArrowsStepTheScrollTimeAndATypedValueIsClamped()
     {
         Start();
         Pick("Settings");
@@ -130,7 +130,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G5APickedPipSetsTheVolumeAndLightsThePipsUpToIt()
+    public void G5_APickedPipSetsTheVolumeAndLightsThePipsUpToIt()
     {
         Start();
         Pick("Settings");
@@ -146,7 +146,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G6TheColourBlindModeCyclesAndRecoloursTheMenus()
+    public void G6_TheColourBlindModeCyclesAndRecoloursTheMenus()
     {
         Start();
         Pick("Settings");
@@ -167,7 +167,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G7TogglesSetTextToSpeechAndAutoScroll()
+    public void G7_TogglesSetTextToSpeechAndAutoScroll()
     {
         Start();
         Pick("Settings");
@@ -192,7 +192,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G8APickedKeyButtonTakesTheNextKey()
+    public void G8_APickedKeyButtonTakesTheNextKey()
     {
         Start();
         Pick("Settings");
@@ -208,7 +208,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G9QuittingSavesTheSettingsAndTheNextStartLoadsThem()
+    public void G9_QuittingSavesTheSettingsAndTheNextStartLoadsThem()
     {
         string prefs = Start();
         Pick("Settings");
@@ -221,7 +221,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G10PlanetsLockBelowTheirScoreAndFollowTheHighScore()
+    public void G10_PlanetsLockBelowTheirScoreAndFollowTheHighScore()
     {
         Start("ScrollTime=0.5\nHighScore=30");
         Pick("Play");

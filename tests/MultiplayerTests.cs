@@ -40,7 +40,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void G22PlayerTwoTurnsRespawnsAtItsSpawnGrabsAndCarriesSlower()
+    public void G22_PlayerTwoTurnsRespawnsAtItsSpawnGrabsAndCarriesSlower()
     {
         MapGenerator map = ToMultiplayer();
         RoomVariant room = map.SelectedRoomVariants[0];
@@ -87,7 +87,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void G23SceneryShowsTheModesBackgroundShiftsAgainstTheCameraAndHangsOnIt()
+    public void G23_SceneryShowsTheModesBackgroundShiftsAgainstTheCameraAndHangsOnIt()
     {
         ToMultiplayer("ColorBlindMode=Tritanopia");
         Transform camera = Camera.main.transform;
@@ -108,7 +108,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void G24CutsceneHidesThePlayersUntilItStartsAndTheWalkersMove()
+    public void G24_CutsceneHidesThePlayersUntilItStartsAndTheWalkersMove()
     {
         Engine.Reset();
         GameObject player = new GameObject("Player"), player2 = new GameObject("Player 2"), walker = new GameObject("Cutscene Player");
@@ -145,7 +145,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void G25EditorDrawsTheEnemysAndTheLiftsRangeAsAHalfTransparentRedBox()
+    public void G25_EditorDrawsTheEnemysAndTheLiftsRangeAsAHalfTransparentRedBox()
     {
         Engine.Reset();
         MultiplayerScene.Build();

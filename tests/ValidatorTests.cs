@@ -23,7 +23,7 @@ public class ValidatorTests
     }
 
     [Fact]
-    public void DigitValidatorTakesDigitsOnly()
+    public void G26_DigitValidatorTakesDigitsOnly()
     {
         Type(new TMP_DigitValidator(), "4a-2 9", out int pos, out string accepted);
         Assert.Equal("429", accepted);
@@ -31,7 +31,7 @@ public class ValidatorTests
     }
 
     [Fact]
-    public void PhoneNumberValidatorFormatsAsDigitsComeAndRefusesTheRest()
+    public void G26_PhoneNumberValidatorFormatsAsDigitsComeAndRefusesTheRest()
     {
         string text = Type(new TMP_PhoneNumberValidator(), "555x5555555", out int pos, out string accepted);
         Assert.Equal("(555) 555-5555", text);
