@@ -560,6 +560,8 @@ public class MainMenuScript : MonoBehaviour {
     /// </summary>
     /// <param name="keyName">Name of the key that gets remapped.</param>
     public IEnumerator AssignKey(string keyName) {
+        // Let the key that picked the button pass first.
+        yield return null;
         waitingforKey = true;
         
         // Wait until the user presses a key.
