@@ -70,8 +70,10 @@ public static class MainMenuScene
         }
         InputField scrollTime = Arrows("Scroll Time", s, menu.ChangeScrollTime);
         scrollTime.onValueChanged.AddListener(text => menu.OnScrollTimeEdit());
-        Text interactionKey = KeyButton("Interaction Key", s, menu, GlobalConstants.KeyNameInteract);
-        Text menuKey = KeyButton("Menu Key", s, menu, GlobalConstants.KeyNameMenu);
+        GameObject keyRemap = Builder.Option("Key Remap", s, MenuOptionType.IncrementOrDecrement);
+        Builder.Text("Label", keyRemap.transform, "Key Remap", true);
+        Text interactionKey = KeyButton("Interaction Key", keyRemap.transform, menu, GlobalConstants.KeyNameInteract);
+        Text menuKey = KeyButton("Menu Key", keyRemap.transform, menu, GlobalConstants.KeyNameMenu);
         GameObject scrollKeys = Builder.Ui("Scroll Keys", s, null, false);
         Slider musicVolume = Volume("Music Volume", s, MenuOptionName.MusicVolume, menu);
         Slider soundEffectsVolume = Volume("Sound Effects", s, MenuOptionName.SoundEffects, menu);
@@ -117,7 +119,7 @@ public static class MainMenuScene
             "scrollKeyUpButtonText", Builder.Text("Up", scrollKeys.transform, "UpArrow"), "scrollTimeInputField", scrollTime,
             "soundEffectsVolumeSlider", soundEffectsVolume, "textToSpeechToggle", textToSpeech,
             "colorBlindModeGameObject", colorBlindMode.transform.parent.gameObject,
-            "keyRemapGameObject", interactionKey.transform.parent.gameObject, "scrollKeyRemapGameObject", scrollKeys);
+            "keyRemapGameObject", keyRemap, "scrollKeyRemapGameObject", scrollKeys);
         menuContainer.Set("mainMenuScript", menu, "endScreenMenu", end);
         autoScroll.Set("mainMenu", main);
     }
@@ -152,7 +154,7 @@ public static class MainMenuScene
         return field;
     }
 
-    // A key remapping button; its label shows the key.
+    // A key remapping button, an inner choice of the Key Remap option; its label shows the key.
     private static Text KeyButton(string name, Transform parent, MainMenuScript menu, string keyName)
     {
         Text label = null;
@@ -160,7 +162,7 @@ public static class MainMenuScene
         {
             menu.SendText(label);
             menu.StartAssignment(keyName);
-        });
+        }, MenuOptionType.IncrementOrDecrement, false, GlobalConstants.TagArrowButton);
         label = button.transform.Find("Label").GetComponent<Text>();
         return label;
     }

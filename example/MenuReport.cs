@@ -31,8 +31,8 @@ public static partial class Report
         {
             string autoScroll = string.Join("", open.Find("Auto Scroll/Toggles").GetComponentsInChildren<Toggle>().Where(t => t.isOn).Select(t => t.name));
             sb.AppendLine($"settings menu shows: scroll time {Field(open, "Scroll Time")}  auto scroll {autoScroll}"
-                + $"  colour-blind mode {Field(open, "Colour Blind Mode")}  interaction key {Label(open, "Interaction Key")}"
-                + $"  menu key {Label(open, "Menu Key")}  music {Pips(open, "Music Volume")}  sound effects {Pips(open, "Sound Effects")}"
+                + $"  colour-blind mode {Field(open, "Colour Blind Mode")}  interaction key {Label(open, "Key Remap/Interaction Key")}"
+                + $"  menu key {Label(open, "Key Remap/Menu Key")}  music {Pips(open, "Music Volume")}  sound effects {Pips(open, "Sound Effects")}"
                 + $"  text to speech {(open.Find("Text To Speech").GetComponent<Toggle>().isOn ? "On" : "Off")}");
         }
         Settings s = GameManagerRender.Settings;

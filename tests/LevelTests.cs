@@ -476,8 +476,8 @@ public class LevelTests
         Game.Wait(0.1f);
         Transform settings = MenuContainerRender.MenuContainer.transform.Find("Settings Menu");
         Assert.True(settings.gameObject.activeInHierarchy);
-        Assert.False(settings.Find("Interaction Key").gameObject.activeSelf);
-        Game.Wait(Tick * 6.5f);
+        Assert.False(settings.Find("Key Remap").gameObject.activeSelf);
+        Game.Wait(Tick * 5.5f);
         Game.Press(KeyCode.Space);
         Game.Wait(0.1f);
         Assert.True(pause.activeInHierarchy);

@@ -95,14 +95,16 @@ public class MenuTests
     {
         string prefs = Start();
         Pick("Settings");
-        Assert.True(Get("Settings Menu/Interaction Key").activeSelf && Get("Settings Menu/Colour Blind Mode").activeSelf);
+        Assert.True(Get("Settings Menu/Key Remap").activeSelf && Get("Settings Menu/Colour Blind Mode").activeSelf);
+        Assert.True(Get("Settings Menu/Key Remap/Interaction Key").activeInHierarchy && Get("Settings Menu/Key Remap/Menu Key").activeInHierarchy);
         Pick("Back");
         Assert.True(Get("Main Menu").activeSelf && !Get("Settings Menu").activeSelf);
         Assert.Contains("TextToSpeech=False", File.ReadAllLines(prefs));
         MenuContainerRender.Menu.Type = MenuType.Pause;
         MenuContainerRender.MenuContainer.ToggleMenu(true);
         Pick("Settings");
-        Assert.True(Get("Settings Menu").activeSelf && !Get("Settings Menu/Interaction Key").activeSelf && !Get("Settings Menu/Colour Blind Mode").activeSelf);
+        Assert.True(Get("Settings Menu").activeSelf && !Get("Settings Menu/Colour Blind Mode").activeSelf);
+        Assert.False(Get("Settings Menu/Key Remap/Interaction Key").activeInHierarchy || Get("Settings Menu/Key Remap/Menu Key").activeInHierarchy);
         Pick("Back");
         Assert.True(Get("Pause Menu").activeSelf && !Get("Main Menu").activeSelf);
     }
@@ -196,11 +198,12 @@ public class MenuTests
     {
         Start();
         Pick("Settings");
+        Pick("Key Remap");
         Pick("Interaction Key");
-        Game.Wait(0.1f);
         Game.Press(KeyCode.Return);
         Game.Wait(0.1f);
-        Assert.Equal((KeyCode.Return, "Return"), (Settings.InteractionKey, Get<Text>("Settings Menu/Interaction Key/Label").text));
+        Assert.Equal((KeyCode.Return, "Return"), (Settings.InteractionKey, Get<Text>("Settings Menu/Key Remap/Interaction Key/Label").text));
+        Game.Press(KeyCode.Escape);
         Pick("Back", KeyCode.Space);
         Assert.True(Get("Settings Menu").activeSelf);
         Pick("Back", KeyCode.Return);
