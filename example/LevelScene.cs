@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// ends and the spawn at x = 4. The stand-in's ground has no friction, so a hop ends where a wall or a
 /// step stops the slide: the next-room gate therefore hangs above the foot of the right wall (a hop up
 /// from there reaches it), the previous-room gate above a low ledge left of the spawn (hop left).
-/// Start: a planet above the way, a patrolling enemy, a bounce pad. Hazard: a pit with the fall zone,
+/// Start: a planet above the way, a patrolling enemy, a bounce pad. Enemies and moving platforms carry
+/// the editor's aid that draws their range. Hazard: a pit with the fall zone,
 /// then spikes, then (in the first) a collectible: clear both with one long hop. Switch: a pressure button in the floor
 /// opens a cage around a collectible and starts a platform bridging a gap and a lift above it. Gate (the
 /// second-to-last room, its exit closed until 3 collectibles): the third collectible. Escape: the escape
@@ -121,6 +122,7 @@ public static class LevelScene
                 GameObject enemy = Box(t, "Enemy", 10 + d, 0.5f, 1, 1);
                 Put("Sprite", enemy.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one));
                 enemy.Add<Enemy>("leftLimit", -1.5f, "rightLimit", 1.5f);
+                enemy.AddComponent<DrawMovementPositionBorders>();
                 Box(t, "Bounce Pad", 13.5f + d, 0.25f, 1, 0.5f, GlobalConstants.TagBounce, 0, true).AddComponent<Animator>().gameObject
                     .Add<ObstacleCollisionDetection>("bounceMaterial", bounce);
                 break;
@@ -155,11 +157,13 @@ public static class LevelScene
         return variant;
     }
 
-    // A moving platform (a floor piece tagged MovingPlatform), still until its switches are held.
+    // A moving platform (a floor piece tagged MovingPlatform), still until its switches are held, with the
+    // editor's aid that draws its range.
     private static GameObject Platform(Transform parent, float x, float y)
     {
         GameObject platform = Box(parent, "Moving Platform", x, y, 2, 0.5f, GlobalConstants.TagMovingPlatform, GroundLayer);
         platform.Add<SpriteRenderer>("sprite", new Sprite(new Vector2(2, 0.5f)));
+        platform.AddComponent<DrawMovementPositionBorders>();
         return platform;
     }
 

@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Scene 4, "Multiplayer": the Easy level without its start panel, with player 2, which spawns at the
 /// rooms' spawnPointMP, walks with the Horizontal axis and grabs with Grab; the first room holds a box on
-/// the obstacle layer at x = 7 (short of the enemy's beat) for it to carry. MPStart starts the music and the curtain; the map allows
-/// input after its first fade. The enemy and the platforms carry the editor's border aid.
+/// the obstacle layer at x = 7 (short of the enemy's beat) for it to carry. MPStart starts the music and
+/// the curtain; the map allows input after its first fade.
 /// </summary>
 public static class MultiplayerScene
 {
@@ -28,13 +28,6 @@ public static class MultiplayerScene
             LevelScene.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
         }
         Builder.Object("MP Start").Add<MPStart>("startAnim", GameObject.Find("Cutscene").GetComponent<Animator>());
-        foreach (MonoBehaviour mover in map.GetComponentsInChildren<MonoBehaviour>(true))
-        {
-            if (mover is Enemy || mover is MovingPlatform || mover is MovingPlatformVertical)
-            {
-                mover.gameObject.AddComponent<DrawMovementPositionBorders>();
-            }
-        }
     }
 }
 

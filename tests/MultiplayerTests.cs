@@ -148,7 +148,7 @@ public class MultiplayerTests
     public void G25_EditorDrawsTheEnemysAndTheLiftsRangeAsAHalfTransparentRedBox()
     {
         Engine.Reset();
-        MultiplayerScene.Build();
+        LevelScene.Build(DifficultyLevel.Easy);
         Transform map = GameObject.FindGameObjectWithTag("MapGenerator").transform;
         Enemy enemy = map.GetComponentsInChildren<Enemy>(true)[0].Set("leftLimit", -1f, "rightLimit", 3f);
         Vector3 p = enemy.transform.position;
