@@ -10,12 +10,12 @@ using UnityEngine.UI;
 /// ends and the spawn at x = 4. The stand-in's ground has no friction, so a hop ends where a wall or a
 /// step stops the slide: the next-room gate therefore hangs above the foot of the right wall (a hop up
 /// from there reaches it), the previous-room gate above a low ledge left of the spawn (hop left).
-/// Start: a planet above the way, a patrolling enemy, a bounce pad. Enemies and moving platforms carry
-/// the editor's aid that draws their range. Hazard: a pit with the fall zone,
-/// then spikes, then (in the first) a collectible: clear both with one long hop. Switch: a pressure button in the floor
-/// opens a cage around a collectible and starts a platform bridging a gap and a lift above it. Gate (the
-/// second-to-last room, its exit closed until 3 collectibles): the third collectible. Escape: the escape
-/// point. Variant B moves a room's inner parts one unit right; Start B does not fit Hazard B.
+/// Start: a planet above the way, a patrolling enemy, a bounce pad. Hazard: a pit with the fall zone,
+/// then spikes, then (in the first) a collectible: clear both with one long hop. Switch: a pressure
+/// button in the floor opens a cage around a collectible and starts a platform bridging a gap and a lift
+/// above it. Gate (the second-to-last room, its exit closed until 3 collectibles): the third collectible.
+/// Escape: the escape point. Enemies and moving platforms carry the editor's aid that draws their range.
+/// Variant B moves a room's inner parts one unit right; Start B does not fit Hazard B.
 /// </summary>
 public static class LevelScene
 {
