@@ -68,6 +68,25 @@ public class LevelTests
         Hop(0, 3, 2.5f);
     }
 
+    // Plays the Easy level from its start to the escape room, collecting all three, with extra short hops
+    // before the first gate.
+    private static void ToTheEscapeRoom(int extraHops)
+    {
+        Play();
+        Begin();
+        Hop(5, 3);
+        for (int i = 0; i < extraHops; i++)
+        {
+            Hop(0, 0, 1.2f);
+        }
+        NextRoom(false);
+        NextRoom();
+        Hop(0, 0, 4);
+        NextRoom(false);
+        Hop(0, 0, 4);
+        NextRoom(false);
+    }
+
     // Runs frames until done (at most five seconds).
     private static void Until(Func<bool> done)
     {
@@ -364,19 +383,7 @@ public class LevelTests
     [Fact]
     public void G19_EscapingWithThreeCollectiblesScoresStarsByTheMoves()
     {
-        Play();
-        Begin();
-        Hop(5, 3);
-        for (int i = 0; i < 3; i++)
-        {
-            Hop(0, 0, 1.2f);
-        }
-        NextRoom(false);
-        NextRoom();
-        Hop(0, 0, 4);
-        NextRoom(false);
-        Hop(0, 0, 4);
-        NextRoom(false);
+        ToTheEscapeRoom(3);
         Assert.Equal(11, MapGenerator.amountOfMoves);
         Hop(0, 0);
 
@@ -396,15 +403,7 @@ public class LevelTests
     {
         foreach (var (over, stars) in new[] { (1, 3), (6, 1) })
         {
-            Play();
-            Begin();
-            Hop(5, 3);
-            NextRoom(false);
-            NextRoom();
-            Hop(0, 0, 4);
-            NextRoom(false);
-            Hop(0, 0, 4);
-            NextRoom(false);
+            ToTheEscapeRoom(0);
             MapGenerator.amountOfMoves = map.RoomsForCalculatingMoves.Sum(r => r.averageAmountOfMoves) + over;
             Hop(0, 0);
 
