@@ -98,4 +98,37 @@ public static class Builder
         button.onClick.AddListener(action);
         return button;
     }
+
+    /// <summary>
+    /// An object at a local position.
+    /// </summary>
+    public static GameObject Put(string name, Transform parent, float x, float y, string tag = null, int layer = 0, bool active = true)
+    {
+        GameObject go = Object(name, parent, tag, active, layer);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        return go;
+    }
+
+    /// <summary>
+    /// An object at a local position with a box collider of that size.
+    /// </summary>
+    public static GameObject Box(Transform parent, string name, float x, float y, float w, float h, string tag = null, int layer = 0, bool trigger = false)
+    {
+        GameObject go = Put(name, parent, x, y, tag, layer);
+        go.Add<BoxCollider2D>("size", new Vector2(w, h), "isTrigger", trigger);
+        return go;
+    }
+
+    /// <summary>
+    /// A prefab (a template Instantiate copies) with these components.
+    /// </summary>
+    public static GameObject Prefab(string name, params System.Type[] components)
+    {
+        GameObject go = GameObject.CreatePrefab(name);
+        foreach (System.Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
 }

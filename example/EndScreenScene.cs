@@ -9,7 +9,7 @@ public static class EndScreenScene
 {
     public static void Build()
     {
-        LevelScene.Put("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Builder.Put("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         var text = Builder.Ui("End State Text", Builder.Ui("Canvas", null).transform).AddComponent<TextMeshProUGUI>();
         Builder.Object("End Screen").Add<EndScreen>("endStateText", text);
     }

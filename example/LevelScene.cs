@@ -28,11 +28,11 @@ public static class LevelScene
     {
         string kinds = level == DifficultyLevel.Easy ? "SHWGE" : level == DifficultyLevel.Medium ? "SHHWGE" : "SHHHWGE";
 
-        GameObject camera = Put("Main Camera", null, 0, 0, "MainCamera");
+        GameObject camera = Builder.Put("Main Camera", null, 0, 0, "MainCamera");
         camera.AddComponent<Camera>();
         camera.transform.position = new Vector3(0, 0, -10);
-        Put("AudioManager", null, 0, 0).AddComponent<AudioSource>();
-        Animator cutscene = Put("Cutscene", null, 0, 0).AddComponent<Animator>();
+        Builder.Put("AudioManager", null, 0, 0).AddComponent<AudioSource>();
+        Animator cutscene = Builder.Put("Cutscene", null, 0, 0).AddComponent<Animator>();
 
         Transform canvas = Builder.Ui("Main UI Canvas", null).transform;
         Transform icons = Builder.Ui("UI Collectibles", canvas).transform;
@@ -42,36 +42,36 @@ public static class LevelScene
         }
         Builder.Text("Jump Text", canvas, "Jumps: 0").gameObject.AddComponent<JumpText>();
         var health = Builder.Ui("Health Bar", canvas).Add<HealthBarRender>(
-            "placeholderHealthPrefab", Prefab("Heart Placeholder", typeof(Image)), "activeHealthPrefab", Prefab("Heart", typeof(Image)));
+            "placeholderHealthPrefab", Builder.Prefab("Heart Placeholder", typeof(Image)), "activeHealthPrefab", Builder.Prefab("Heart", typeof(Image)));
         Image fade = Builder.Image("Fade Panel", canvas, null, false);
 
         // The player waits inactive until the map spawns it in the first room.
-        GameObject player = Put("Player", null, 4, 0.5f, "Player", 0, false);
+        GameObject player = Builder.Put("Player", null, 4, 0.5f, "Player", 0, false);
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<BoxCollider2D>();
         var sounds = player.AddComponent<AudioSource>();
-        Put("Sprite", player.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one)).gameObject.AddComponent<Animator>();
-        Transform groundCheck = Put("Ground Check", player.transform, 0, -0.5f).transform;
-        GameObject aim = Put("Aim", player.transform, 0, 0, null, 0, false);
+        Builder.Put("Sprite", player.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one)).gameObject.AddComponent<Animator>();
+        Transform groundCheck = Builder.Put("Ground Check", player.transform, 0, -0.5f).transform;
+        GameObject aim = Builder.Put("Aim", player.transform, 0, 0, null, 0, false);
         var ground = (LayerMask)(1 << GroundLayer);
-        var dust = player.Add<DustSpawner>("dust", Prefab("Dust", typeof(ParticleSystem), typeof(DustParticleSystem)), "groundCheck", groundCheck, "groundLayer", ground);
+        var dust = player.Add<DustSpawner>("dust", Builder.Prefab("Dust", typeof(ParticleSystem), typeof(DustParticleSystem)), "groundCheck", groundCheck, "groundLayer", ground);
         var forceSlider = Builder.Ui("Force Slider", player.transform).AddComponent<Slider>();
         forceSlider.maxValue = Forces[Forces.Length - 1];
         var render = player.Add<PlayerRender>("angles", Angles, "forces", Forces, "angleMeter", Builder.Image("Angle Meter", aim.transform),
             "forceSlider", forceSlider, "GroundCheck", groundCheck, "groundLayer", ground, "angleArrow", new Sprite(Vector2.one),
             "forceArrow", new Sprite(Vector2.one), "angleArrowPrefab", aim, "arrowMask", Builder.Image("Arrow Mask", player.transform),
-            "trajectoryDotPrefab", Prefab("Trajectory Dot", typeof(SpriteRenderer)), "src", sounds, "selectSound", new AudioClip("Select"),
+            "trajectoryDotPrefab", Builder.Prefab("Trajectory Dot", typeof(SpriteRenderer)), "src", sounds, "selectSound", new AudioClip("Select"),
             "jumpSound", new AudioClip("Jump"), "impactSound", new AudioClip("Impact"), "deathSound", new AudioClip("Death"),
             "healthBar", health, "dustSpawner", dust);
         health.playerRender = render;
         Scenery.Add(camera.transform, player.transform);
 
-        var map = Put("Map", null, 0, 0, "MapGenerator").AddComponent<MapGenerator>();
+        var map = Builder.Put("Map", null, 0, 0, "MapGenerator").AddComponent<MapGenerator>();
         var bounce = new PhysicsMaterial2D { name = "Bounce" };
         var rooms = new List<Room>();
         for (int i = 0; i < kinds.Length; i++)
         {
-            var room = Put("Room " + (i + 1), map.transform, 20 * i, 0).AddComponent<Room>();
+            var room = Builder.Put("Room " + (i + 1), map.transform, 20 * i, 0).AddComponent<Room>();
             bool spawner = kinds[i] != 'H' || kinds.IndexOf('H') == i;
             room.variants = new List<RoomVariant> { Variant(room.transform, kinds[i], 0, spawner, bounce), Variant(room.transform, kinds[i], 1, spawner, bounce) };
             rooms.Add(room);
@@ -98,15 +98,15 @@ public static class LevelScene
     private static RoomVariant Variant(Transform room, char kind, int v, bool spawner, PhysicsMaterial2D bounce)
     {
         float d = v;
-        var variant = Put(room.name + (v == 0 ? " A" : " B"), room, 0, 0, null, 0, false).Add<RoomVariant>("averageAmountOfMoves", 2 + v, "variantsThatDoNotFit", new List<RoomVariant>());
+        var variant = Builder.Put(room.name + (v == 0 ? " A" : " B"), room, 0, 0, null, 0, false).Add<RoomVariant>("averageAmountOfMoves", 2 + v, "variantsThatDoNotFit", new List<RoomVariant>());
         Transform t = variant.transform;
-        variant.spawnPoint = Put("Spawn Point", t, 4, 0.5f).transform;
-        variant.spawnPointMP = Put("Spawn Point MP", t, 5.5f, 0.5f).transform;
-        Box(t, "Left Wall", -0.5f, 6, 1, 12);
-        Box(t, "Right Wall", 16.5f, 6, 1, 12);
+        variant.spawnPoint = Builder.Put("Spawn Point", t, 4, 0.5f).transform;
+        variant.spawnPointMP = Builder.Put("Spawn Point MP", t, 5.5f, 0.5f).transform;
+        Builder.Box(t, "Left Wall", -0.5f, 6, 1, 12);
+        Builder.Box(t, "Right Wall", 16.5f, 6, 1, 12);
         if (kind != 'S')
         {
-            Box(t, "Ledge", 1, 0.5f, 2, 1, GlobalConstants.TagGround, GroundLayer);
+            Builder.Box(t, "Ledge", 1, 0.5f, 2, 1, GlobalConstants.TagGround, GroundLayer);
             Gate(t, "Previous Room Gate", 1, 2.5f, 2, 3, GlobalConstants.TagPreviousRoom);
         }
         if (kind != 'E')
@@ -119,26 +119,26 @@ public static class LevelScene
             case 'S':
                 Floor(t, -1, 17);
                 Sprite("Planet", 9 + d, 7, "Planet", t);
-                GameObject enemy = Box(t, "Enemy", 10 + d, 0.5f, 1, 1);
-                Put("Sprite", enemy.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one));
+                GameObject enemy = Builder.Box(t, "Enemy", 10 + d, 0.5f, 1, 1);
+                Builder.Put("Sprite", enemy.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one));
                 enemy.Add<Enemy>("leftLimit", -1.5f, "rightLimit", 1.5f);
                 enemy.AddComponent<DrawMovementPositionBorders>();
-                Box(t, "Bounce Pad", 13.5f + d, 0.25f, 1, 0.5f, GlobalConstants.TagBounce, 0, true).AddComponent<Animator>().gameObject
+                Builder.Box(t, "Bounce Pad", 13.5f + d, 0.25f, 1, 0.5f, GlobalConstants.TagBounce, 0, true).AddComponent<Animator>().gameObject
                     .Add<ObstacleCollisionDetection>("bounceMaterial", bounce);
                 break;
             case 'H':
                 Floor(t, -1, 6 + d);
                 Floor(t, 8 + d, 17);
-                Box(t, "Fall Zone", 7 + d, -3.5f, 2, 1, null, 0, true).AddComponent<FallingDamage>();
-                Box(t, "Spikes", 10.5f + d, 0.25f, 1, 0.5f, GlobalConstants.TagSpikes).AddComponent<ObstacleCollisionDetection>();
+                Builder.Box(t, "Fall Zone", 7 + d, -3.5f, 2, 1, null, 0, true).AddComponent<FallingDamage>();
+                Builder.Box(t, "Spikes", 10.5f + d, 0.25f, 1, 0.5f, GlobalConstants.TagSpikes).AddComponent<ObstacleCollisionDetection>();
                 break;
             case 'W':
                 Floor(t, -1, 6 + d);
                 Floor(t, 8 + d, 9 + d);
                 Floor(t, 11.5f + d, 17);
-                var button = Box(t, "Pressure Button", 7 + d, -0.15f, 2, 0.3f, null, GroundLayer);
+                var button = Builder.Box(t, "Pressure Button", 7 + d, -0.15f, 2, 0.3f, null, GroundLayer);
                 button.AddComponent<Animator>();
-                button.Add<ButtonScript>("Target", Box(t, "Cage", 13.5f + d, 1, 2, 2).Add<CageRender>("Switches", 1),
+                button.Add<ButtonScript>("Target", Builder.Box(t, "Cage", 13.5f + d, 1, 2, 2).Add<CageRender>("Switches", 1),
                     "TargetMovingPlatform", Platform(t, 10 + d, -0.25f).Add<MovingPlatform>("leftLimit", 0f, "rightLimit", 0.5f, "Switches", 1),
                     "TargetPlatformVertical", Platform(t, 10 + d, 3).Add<MovingPlatformVertical>("bottomLimit", 0f, "topLimit", 2f, "Switches", 1));
                 break;
@@ -147,12 +147,12 @@ public static class LevelScene
                 break;
             case 'E':
                 Floor(t, -1, 17);
-                Box(t, "Escape Point", 12 + d, 1, 1, 2, GlobalConstants.TagEscapePoint, 0, true).AddComponent<EscapePoint>();
+                Builder.Box(t, "Escape Point", 12 + d, 1, 1, 2, GlobalConstants.TagEscapePoint, 0, true).AddComponent<EscapePoint>();
                 break;
         }
         if (spawner && kind != 'S' && kind != 'E')
         {
-            Put("Collectible Spawner", t, spawnAt, 0.5f).AddComponent<CollectibleSpawner>();
+            Builder.Put("Collectible Spawner", t, spawnAt, 0.5f).AddComponent<CollectibleSpawner>();
         }
         return variant;
     }
@@ -161,7 +161,7 @@ public static class LevelScene
     // editor's aid that draws its range.
     private static GameObject Platform(Transform parent, float x, float y)
     {
-        GameObject platform = Box(parent, "Moving Platform", x, y, 2, 0.5f, GlobalConstants.TagMovingPlatform, GroundLayer);
+        GameObject platform = Builder.Box(parent, "Moving Platform", x, y, 2, 0.5f, GlobalConstants.TagMovingPlatform, GroundLayer);
         platform.Add<SpriteRenderer>("sprite", new Sprite(new Vector2(2, 0.5f)));
         platform.AddComponent<DrawMovementPositionBorders>();
         return platform;
@@ -170,42 +170,17 @@ public static class LevelScene
     // A gate to the next or previous room: a trigger with its switching sound.
     private static void Gate(Transform parent, string name, float x, float y, float w, float h, string tag)
     {
-        GameObject gate = Box(parent, name, x, y, w, h, tag, 0, true);
+        GameObject gate = Builder.Box(parent, name, x, y, w, h, tag, 0, true);
         gate.Add<RoomSwitchingDetection>("src", gate.AddComponent<AudioSource>(), "trans", new AudioClip("Transition"));
     }
 
     private static void Floor(Transform parent, float x0, float x1)
     {
-        Box(parent, "Floor", (x0 + x1) / 2, -0.5f, x1 - x0, 1, GlobalConstants.TagGround, GroundLayer);
+        Builder.Box(parent, "Floor", (x0 + x1) / 2, -0.5f, x1 - x0, 1, GlobalConstants.TagGround, GroundLayer);
     }
 
     private static GameObject Sprite(string name, float x, float y, string tag, Transform parent = null)
     {
-        return Put(name, parent, x, y, tag).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one)).gameObject;
-    }
-
-    private static GameObject Box(Transform parent, string name, float x, float y, float w, float h, string tag = null, int layer = 0, bool trigger = false)
-    {
-        GameObject go = Put(name, parent, x, y, tag, layer);
-        go.Add<BoxCollider2D>("size", new Vector2(w, h), "isTrigger", trigger);
-        return go;
-    }
-
-    // An object at a local position.
-    internal static GameObject Put(string name, Transform parent, float x, float y, string tag = null, int layer = 0, bool active = true)
-    {
-        GameObject go = Builder.Object(name, parent, tag, active, layer);
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
-    internal static GameObject Prefab(string name, params System.Type[] components)
-    {
-        GameObject go = GameObject.CreatePrefab(name);
-        foreach (System.Type type in components)
-        {
-            go.AddComponent(type);
-        }
-        return go;
+        return Builder.Put(name, parent, x, y, tag).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one)).gameObject;
     }
 }

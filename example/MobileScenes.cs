@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -21,7 +20,7 @@ public static class MobileScenes
 
     public static void BuildLevel()
     {
-        Make("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Builder.Put("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         Builder.Object("AudioManager").AddComponent<AudioSource>();
         var manager = Builder.Object("Game Manager", null, GlobalConstants.TagGameController).AddComponent<GameManagerRenderMobile>();
         manager.collec = new[] { "Soil", "Water", "Wind" }.Select(Collectible).ToArray();
@@ -29,22 +28,22 @@ public static class MobileScenes
         var canvas = Builder.Ui("Main UI Canvas", null).transform;
         var fade = Builder.Image("Fade Panel", canvas, null, false).gameObject;
         var hearts = Builder.Ui("Health Bar", canvas).Add<HealthBarRenderMobile>(
-            "placeholderHealthPrefab", Prefab("Heart Placeholder", typeof(Image)), "activeHealthPrefab", Prefab("Heart", typeof(Image)));
+            "placeholderHealthPrefab", Builder.Prefab("Heart Placeholder", typeof(Image)), "activeHealthPrefab", Builder.Prefab("Heart", typeof(Image)));
         var playerUI = Builder.Image("Player UI", canvas, null, false).gameObject;
 
-        var player = Make("Player", null, -5, -3, "Player");
+        var player = Builder.Put("Player", null, -5, -3, "Player");
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<BoxCollider2D>();
-        Make("Sprite", player.transform, -5, -3).AddComponent<Animator>();
-        var groundCheck = Make("Ground Check", player.transform, -5, -3.5f).transform;
+        Builder.Put("Sprite", player.transform, 0, 0).AddComponent<Animator>();
+        var groundCheck = Builder.Put("Ground Check", player.transform, 0, -0.5f).transform;
         var dust = player.AddComponent<DustSpawner>();
-        dust.Set("dust", Prefab("Dust", typeof(ParticleSystem), typeof(DustParticleSystem)),
+        dust.Set("dust", Builder.Prefab("Dust", typeof(ParticleSystem), typeof(DustParticleSystem)),
             "groundCheck", groundCheck, "groundLayer", (LayerMask)(1 << GroundLayer));
         var render = player.AddComponent<PlayerRenderMobile>();
         render.GroundCheck1 = groundCheck;
         render.groundLayer = 1 << GroundLayer;
         render.playerUI = playerUI;
-        render.trajectoryDotPrefab = Prefab("linecurve", typeof(SpriteRenderer));
+        render.trajectoryDotPrefab = Builder.Prefab("linecurve", typeof(SpriteRenderer));
         render.playerSounds = player.AddComponent<AudioSource>();
         render.jumpSounds = player.AddComponent<AudioSource>();
         render.impactSounds = player.AddComponent<AudioSource>();
@@ -73,7 +72,7 @@ public static class MobileScenes
 
     public static void BuildEndScreen()
     {
-        Make("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Builder.Put("Main Camera", null, 0, 0, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         var canvas = Builder.Ui("Canvas", null).transform;
         var text = Builder.Ui("End State Text", canvas).AddComponent<TextMeshProUGUI>();
         Builder.Object("End Screen").Add<EndScreenMobile>("endStateText", text);
@@ -90,34 +89,34 @@ public static class MobileScenes
         var t = v.transform;
         v.variantsThatDoNotFit = new List<RoomVariant>();
         v.averageAmountOfMoves = 2;
-        v.spawnPoint = Make("Spawn Point", t, -5, -3).transform;
-        Box(t, "Left Wall", -9.5f, 0, 1, 12);
-        Make("Collectible Spawner", t, r == 0 ? 1 : -2, -3).AddComponent<CollectSpawnMobile>();
+        v.spawnPoint = Builder.Put("Spawn Point", t, -5, -3).transform;
+        Builder.Box(t, "Left Wall", -9.5f, 0, 1, 12);
+        Builder.Put("Collectible Spawner", t, r == 0 ? 1 : -2, -3).AddComponent<CollectSpawnMobile>();
         if (r == 0)
         {
-            Box(t, "Floor", 1, -4, 16, 1, "Ground", GroundLayer);
-            Box(t, "Step", -7.25f, -3, 0.5f, 1);
-            Box(t, "Fall Zone", -8, -6, 3, 1, trigger: true).AddComponent<FallingDamageMobile>();
-            Box(t, "Spikes", -5, 2, 4, 1, "Spikes").AddComponent<ObstacleCollisionDetectionMobile>();
-            Box(t, "Bounce Pad", -2, -3, 1, 1, "Bounce", trigger: true).Add<ObstacleCollisionDetectionMobile>("bounceMaterial", bounce);
-            Box(t, "Next Room Gate", 7.5f, -2, 1, 3, "NextRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
-            Box(t, "Right Wall", 9.5f, 0, 1, 12);
+            Builder.Box(t, "Floor", 1, -4, 16, 1, "Ground", GroundLayer);
+            Builder.Box(t, "Step", -7.25f, -3, 0.5f, 1);
+            Builder.Box(t, "Fall Zone", -8, -6, 3, 1, trigger: true).AddComponent<FallingDamageMobile>();
+            Builder.Box(t, "Spikes", -5, 2, 4, 1, "Spikes").AddComponent<ObstacleCollisionDetectionMobile>();
+            Builder.Box(t, "Bounce Pad", -2, -3, 1, 1, "Bounce", trigger: true).Add<ObstacleCollisionDetectionMobile>("bounceMaterial", bounce);
+            Builder.Box(t, "Next Room Gate", 7.5f, -2, 1, 3, "NextRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
+            Builder.Box(t, "Right Wall", 9.5f, 0, 1, 12);
         }
         else
         {
-            Box(t, "Floor", 0, -4, 18, 1, "Ground", GroundLayer);
-            Box(t, "Ledge", -8, -2.5f, 2, 2, "Ground", GroundLayer);
-            Box(t, "Previous Room Gate", -8, -0.5f, 2, 2, "PreviousRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
+            Builder.Box(t, "Floor", 0, -4, 18, 1, "Ground", GroundLayer);
+            Builder.Box(t, "Ledge", -8, -2.5f, 2, 2, "Ground", GroundLayer);
+            Builder.Box(t, "Previous Room Gate", -8, -0.5f, 2, 2, "PreviousRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
         }
         if (r == 1)
         {
-            Box(t, "Wall", 1.5f, -1, 1, 6);
-            Box(t, "Next Room Gate", 0, 1.5f, 2, 1, "NextRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
+            Builder.Box(t, "Wall", 1.5f, -1, 1, 6);
+            Builder.Box(t, "Next Room Gate", 0, 1.5f, 2, 1, "NextRoom", trigger: true).AddComponent<RoomSwitchingDetectionMobile>();
         }
         if (r == 2)
         {
-            Box(t, "Escape Point", 4, -2, 1, 3, "EscapePoint", trigger: true).AddComponent<EscapePointMobile>();
-            Box(t, "Right Wall", 9.5f, 0, 1, 12);
+            Builder.Box(t, "Escape Point", 4, -2, 1, 3, "EscapePoint", trigger: true).AddComponent<EscapePointMobile>();
+            Builder.Box(t, "Right Wall", 9.5f, 0, 1, 12);
         }
         v.gameObject.SetActive(false);
         return v;
@@ -125,7 +124,7 @@ public static class MobileScenes
 
     private static GameObject Collectible(string name)
     {
-        var c = Prefab(name, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Animator), typeof(PickupAnimation));
+        var c = Builder.Prefab(name, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Animator), typeof(PickupAnimation));
         c.AddComponent<BoxCollider2D>().isTrigger = true;
         var render = c.AddComponent<CollectibleRenderMobile>();
         render.pickup = new AudioClip("pickup");
@@ -133,40 +132,6 @@ public static class MobileScenes
         return c;
     }
 
-    private static GameObject Make(string name, Transform parent, float x, float y, string tag = "Untagged")
-    {
-        var go = new GameObject(name) { tag = tag };
-        go.transform.SetParent(parent);
-        go.transform.position = new Vector3(x, y, 0);
-        return go;
-    }
-
-    private static GameObject Box(Transform parent, string name, float x, float y, float w, float h,
-        string tag = "Untagged", int layer = 0, bool trigger = false)
-    {
-        var go = Make(name, parent, x, y, tag);
-        go.layer = layer;
-        var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.isTrigger = trigger;
-        return go;
-    }
-
-    private static GameObject Prefab(string name, params System.Type[] components)
-    {
-        var go = GameObject.CreatePrefab(name);
-        foreach (var type in components)
-        {
-            go.AddComponent(type);
-        }
-        return go;
-    }
-
-    // Reads a private field (for the report and the tests).
-    public static T Get<T>(object target, string field)
-    {
-        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-    }
 }
 
 /// <summary>
@@ -204,14 +169,14 @@ public static partial class Report
     static partial void Mobile(StringBuilder sb)
     {
         var map = Object.FindObjectsOfType(typeof(MapGeneratorMobile)).FirstOrDefault() as MapGeneratorMobile;
-        var render = map ? MobileScenes.Get<PlayerRenderMobile>(map, "playerRender") : null;
+        var render = map ? Peek<PlayerRenderMobile>(map, "playerRender") : null;
         if (render)
         {
             Vector3 p = render.transform.position;
             int hearts = GameObject.Find("Main UI Canvas/Health Bar").transform.Cast<Transform>().Count(t => t.name == "Heart(Clone)");
             int dots = render.transform.Cast<Transform>().Count(t => t.name == "linecurve(Clone)");
             int markers = Object.FindObjectsOfType(typeof(SpriteRenderer)).Count(s => s.name == "linecurve(Clone)") - dots;
-            float angle = MobileScenes.Get<float>(render, "chosenAngle"), force = MobileScenes.Get<float>(render, "chosenForce");
+            float angle = Peek<float>(render, "chosenAngle"), force = Peek<float>(render, "chosenForce");
             sb.AppendLine($"player: ({p.x:0.00}, {p.y:0.00}){(render.gameObject.activeSelf ? "" : " hidden")}  room: {map.currentRoomIndex + 1}"
                 + $"  hearts: {hearts}  collectibles: {render.player.Collectibles}");
             sb.AppendLine($"aim: angle {angle:0.0}  force {force:0.00}  markers {markers}  arc dots {dots}"
@@ -220,7 +185,7 @@ public static partial class Report
         var end = Object.FindObjectsOfType(typeof(EndScreenMobile)).FirstOrDefault();
         if (end)
         {
-            sb.AppendLine($"end: \"{MobileScenes.Get<TextMeshProUGUI>(end, "endStateText").text}\"  (a touch replays)");
+            sb.AppendLine($"end: \"{Peek<TextMeshProUGUI>(end, "endStateText").text}\"  (a touch replays)");
         }
     }
 }

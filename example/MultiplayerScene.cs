@@ -16,16 +16,16 @@ public static class MultiplayerScene
     {
         PlayerRender player1 = LevelScene.Build(DifficultyLevel.Easy, false);
         var map = GameObject.FindGameObjectWithTag(GlobalConstants.TagMapGenerator).GetComponent<MapGenerator>();
-        GameObject player2 = LevelScene.Put("Player 2", null, 5.5f, 0.5f, null, 0, false);
+        GameObject player2 = Builder.Put("Player 2", null, 5.5f, 0.5f, null, 0, false);
         player2.AddComponent<Rigidbody2D>();
         player2.AddComponent<BoxCollider2D>();
         player2.AddComponent<Animator>();
         map.player2Render = player2.Add<Player2Controller>("obstacleLayer", (LayerMask)(1 << ObstacleLayer),
-            "GroundCheck", LevelScene.Put("Ground Check", player2.transform, 0, -0.5f).transform,
+            "GroundCheck", Builder.Put("Ground Check", player2.transform, 0, -0.5f).transform,
             "groundLayer", (LayerMask)(1 << LevelScene.GroundLayer), "player1", player1);
         foreach (Transform variant in map.transform.Find("Room 1"))
         {
-            LevelScene.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
+            Builder.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
         }
         Builder.Object("MP Start").Add<MPStart>("startAnim", GameObject.Find("Cutscene").GetComponent<Animator>());
     }

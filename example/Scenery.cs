@@ -29,7 +29,7 @@ public static class Scenery
         var strip = new List<SpriteRenderer>();
         for (int i = 0; i < 3; i++)
         {
-            strip.Add(LevelScene.Put("Hill " + i, hills.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(new Vector2(10, 4))));
+            strip.Add(Builder.Put("Hill " + i, hills.transform, 0, 0).Add<SpriteRenderer>("sprite", new Sprite(new Vector2(10, 4))));
         }
         hills.Add<SpriteCycle>("spriteRenderers", strip);
         hills.Add<SpriteCycleParallax>("factor", new Vector2(0.5f, 0.2f));

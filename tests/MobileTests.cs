@@ -55,7 +55,7 @@ public class MobileTests
     private static int Markers =>
         Object.FindObjectsOfType(typeof(SpriteRenderer)).Cast<SpriteRenderer>().Count(s => s.name == "linecurve(Clone)" && !s.transform.parent);
 
-    private static string EndText => MobileScenes.Get<TextMeshProUGUI>(Game.Find<EndScreenMobile>(), "endStateText").text;
+    private static string EndText => Report.Peek<TextMeshProUGUI>(Game.Find<EndScreenMobile>(), "endStateText").text;
 
     private void Pass()
     {
@@ -96,15 +96,15 @@ public class MobileTests
         Assert.True(GameManagerRenderMobile.Instance.TimeStop);
         Touch(TouchPhase.Moved, -120, -40);
         Touch(TouchPhase.Moved, -120, -40);
-        Assert.Equal(18.43f, MobileScenes.Get<float>(player, "chosenAngle"), 0.01f);
-        Assert.Equal(10f / 3f * MathF.Sqrt(1.6f), MobileScenes.Get<float>(player, "chosenForce"), 0.01f);
+        Assert.Equal(18.43f, Report.Peek<float>(player, "chosenAngle"), 0.01f);
+        Assert.Equal(10f / 3f * MathF.Sqrt(1.6f), Report.Peek<float>(player, "chosenForce"), 0.01f);
         Assert.Contains(player.transform.Cast<Transform>(), t => t.name == "linecurve(Clone)");
         // Too far: the marker stays at maxAimDistance and the force at maxForce; too flat: the angle holds.
         Touch(TouchPhase.Moved, -600, -200);
-        Assert.Equal(10f, MobileScenes.Get<float>(player, "chosenForce"), 0.01f);
+        Assert.Equal(10f, Report.Peek<float>(player, "chosenForce"), 0.01f);
         Touch(TouchPhase.Moved, -600, 0);
-        Assert.InRange(MobileScenes.Get<float>(player, "chosenAngle"), 15f, 165f);
-        float angle = MobileScenes.Get<float>(player, "chosenAngle") * Mathf.Deg2Rad;
+        Assert.InRange(Report.Peek<float>(player, "chosenAngle"), 15f, 165f);
+        float angle = Report.Peek<float>(player, "chosenAngle") * Mathf.Deg2Rad;
         Touch(TouchPhase.Ended, -600, 0);
         Assert.Equal(0, Markers);
         Assert.DoesNotContain(player.transform.Cast<Transform>(), t => t.name == "linecurve(Clone)");
