@@ -15,6 +15,7 @@ using UnityEngine.UI;
 /// button in the floor opens a cage around a collectible and starts a platform bridging a gap and a lift
 /// above it. Gate (the second-to-last room, its exit closed until 3 collectibles): the third collectible.
 /// Escape: the escape point. Enemies and moving platforms carry the editor's aid that draws their range.
+/// The cutscene keeps the player hidden until its clip's event, a second after the start key.
 /// Variant B moves a room's inner parts one unit right; Start B does not fit Hazard B.
 /// </summary>
 public static class LevelScene
@@ -65,6 +66,9 @@ public static class LevelScene
             "healthBar", health, "dustSpawner", dust);
         health.playerRender = render;
         Scenery.Add(camera.transform, player.transform);
+        // The cutscene keeps the player hidden until its clip's event shows it.
+        cutscene.gameObject.Add<introcutscene>("player", player, "actualPlayer", player, "playerAnim", cutscene);
+        cutscene.gameObject.AddComponent<CutsceneClip>();
 
         var map = Builder.Put("Map", null, 0, 0, "MapGenerator").AddComponent<MapGenerator>();
         var bounce = new PhysicsMaterial2D { name = "Bounce" };
@@ -182,5 +186,23 @@ public static class LevelScene
     private static GameObject Sprite(string name, float x, float y, string tag, Transform parent = null)
     {
         return Builder.Put(name, parent, x, y, tag).Add<SpriteRenderer>("sprite", new Sprite(Vector2.one)).gameObject;
+    }
+}
+
+/// <summary>
+/// Plays the part of the cutscene clip, which the stand-in's Animator does not play: once Begin is set
+/// and the clip's length has passed, its event calls StartCutscene.
+/// </summary>
+public class CutsceneClip : MonoBehaviour
+{
+    public float length = 1;
+    private float played;
+
+    private void Update()
+    {
+        if (GetComponent<Animator>().GetBool("Begin") && played < length && (played += Time.deltaTime) >= length)
+        {
+            gameObject.SendMessage("StartCutscene");
+        }
     }
 }

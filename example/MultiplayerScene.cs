@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scene 4, "Multiplayer": the Easy level without its start panel, with player 2, which spawns at the
-/// rooms' spawnPointMP, walks with the Horizontal axis and grabs with Grab; the first room holds a box on
+/// rooms' spawnPointMP, walks with the Horizontal axis, grabs with Grab and jumps with Jump; the first room holds a box on
 /// the obstacle layer at x = 7 (short of the enemy's beat) for it to carry. MPStart starts the music and
 /// the curtain; the map allows input after its first fade.
 /// </summary>
@@ -23,6 +23,14 @@ public static class MultiplayerScene
         map.player2Render = player2.Add<Player2Controller>("obstacleLayer", (LayerMask)(1 << ObstacleLayer),
             "GroundCheck", Builder.Put("Ground Check", player2.transform, 0, -0.5f).transform,
             "groundLayer", (LayerMask)(1 << LevelScene.GroundLayer), "player1", player1);
+        // Player2Controller walks it; Player2Manager adds the jump, its own walk set to 0.
+        player2.Add<Player2Manager>("speed", 0f, "jumpForce", 5f);
+        // Both players wait in a hidden group that the cutscene's event shows (it shows one object, and the
+        // map shows player 2 again only at a room switch or a respawn).
+        GameObject players = Builder.Object("Players", null, null, false);
+        player1.transform.SetParent(players.transform);
+        player2.transform.SetParent(players.transform);
+        GameObject.Find("Cutscene").GetComponent<introcutscene>().Set("player", players, "actualPlayer2", player2);
         foreach (Transform variant in map.transform.Find("Room 1"))
         {
             Builder.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
@@ -45,7 +53,7 @@ public static partial class Report
         {
             Transform t = p2.transform;
             string carries = string.Join(", ", t.Cast<Transform>().Where(c => c.gameObject.layer == MultiplayerScene.ObstacleLayer).Select(c => c.name));
-            sb.AppendLine($"player 2: ({t.position.x:0.00}, {t.position.y:0.00}){(p2.gameObject.activeSelf ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
+            sb.AppendLine($"player 2: ({t.position.x:0.00}, {t.position.y:0.00}){(p2.gameObject.activeInHierarchy ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
                 + $"  holding {(Peek<bool>(p2, "isGrabbing") ? "yes" : "no")}  carries {(carries.Length > 0 ? carries : "nothing")}"
                 + $"  curtain {(Peek<Animator>(start, "startAnim").GetBool("Begin") ? "begun" : "closed")}");
         }

@@ -39,11 +39,13 @@ public class LevelTests
         player = Report.Peek<PlayerRender>(map, "playerRender");
     }
 
-    // The start panel's key; it also reaches the player, whose aim the menu key takes back.
+    // Half a second at the start panel, its key, then the cutscene (1 s) until it shows the player: the
+    // enemy, which patrols while the player is hidden, is then back near where it began (its beat takes 3 s).
     private static void Begin()
     {
+        Game.Wait(0.5f);
         Game.Press(KeyCode.Space);
-        Game.Press(KeyCode.Escape);
+        Game.Wait(1.1f);
     }
 
     // One hop: the angle after `angle` ticks (30, 15, 0, 15, 30, 45, 60, ... 180), the force after
@@ -343,7 +345,8 @@ public class LevelTests
             Game.Wait(0.02f);
             most = Math.Max(most, enemy.transform.position.x);
         }
-        Assert.InRange(most, start + 1.5f, start + 1.6f);
+        float home = Field<Vector3>(enemy, "initialPosition").x;
+        Assert.InRange(most, home + 1.5f, home + 1.6f);
         Assert.True(enemy.transform.position.x < most);
         Game.Wait(2);
         Hop(0, 3, 2.5f);

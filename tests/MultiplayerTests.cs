@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// G22–G25: the example's Multiplayer scene (scene 4) played with the axis and the Grab button, the
-/// levels' scenery seen in it, and the cutscene, walkers and editor aid on their smallest setups.
+/// levels' scenery seen in it, the cutscene and the walkers, and the editor aid on its smallest setup.
 /// </summary>
 public class MultiplayerTests
 {
@@ -108,40 +108,45 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void G24_CutsceneHidesThePlayersUntilItStartsAndTheWalkersMove()
+    public void G24_TheCutsceneHidesThePlayersUntilItsEventAndTheWalkersMove()
     {
+        // Easy: the player that the map spawned stays hidden at the start panel and through the cutscene.
+        Game.Start();
+        Game.Wait(1);
+        Game.Press(KeyCode.Space);
+        Game.Wait(1);
+        Game.Press(KeyCode.Space);
+        Game.Wait(2);
+        Animator cutscene = GameObject.Find("Cutscene").GetComponent<Animator>();
+        GameObject player = Report.Peek<PlayerRender>(Game.Find<MapGenerator>(), "playerRender").gameObject;
+        Game.Press(KeyCode.Space);
+        Game.Wait(0.9f);
+        Assert.Equal((false, true, false), (player.activeSelf, cutscene.GetBool("Begin"), cutscene.GetBool("Started")));
+        Game.Wait(0.2f);
+        Assert.Equal((true, true), (player.activeSelf, cutscene.GetBool("Started")));
+
+        // Multiplayer: both players, spawned, are shown by the cutscene's event; player 2 jumps from the floor.
+        MapGenerator map = ToMultiplayer();
+        Transform p2 = map.player2Render.transform;
+        Assert.True(Report.Peek<PlayerRender>(map, "playerRender").gameObject.activeInHierarchy && p2.gameObject.activeInHierarchy);
+        Input.SetButton("Jump", true);
+        Engine.Step();
+        Assert.Equal(5f, R(p2.GetComponent<Rigidbody2D>().velocity.y));
+
+        // CharacterMotion and DELET, on their smallest setups (no object of a scene fits them).
         Engine.Reset();
-        GameObject player = new GameObject("Player"), player2 = new GameObject("Player 2"), walker = new GameObject("Cutscene Player");
-        walker.SetActive(false);
+        GameObject walker = new GameObject("Walker");
         Animator anim = walker.AddComponent<Animator>();
         walker.AddComponent<CharacterMotion>();
-        GameObject cutscene = new GameObject("Cutscene");
-        cutscene.Add<introcutscene>("player", walker, "actualPlayer", player, "actualPlayer2", player2, "playerAnim", anim);
-        new GameObject("Ground") { tag = "Ground" }.AddComponent<BoxCollider2D>().size = new Vector2(10, 1);
-        GameObject jumper = new GameObject("Jumper");
-        jumper.transform.position = new Vector3(0, 1, 0);
-        jumper.AddComponent<BoxCollider2D>();
-        Rigidbody2D body = jumper.AddComponent<Rigidbody2D>();
-        jumper.Add<Player2Manager>("speed", 0.1f, "jumpForce", 5f);
         GameObject hero = new GameObject("Hero") { tag = "Player" };
-        hero.transform.position = new Vector3(20, 5, 0);
         hero.AddComponent<Rigidbody2D>().gravityScale = 0;
         CapsuleCollider2D capsule = hero.AddComponent<CapsuleCollider2D>();
         GameObject delet = new GameObject("DELET");
-        delet.transform.position = hero.transform.position;
         delet.AddComponent<BoxCollider2D>().isTrigger = true;
         delet.AddComponent<DELET>();
-        Engine.Step();
-        Assert.Equal((false, false, false), (player.activeSelf, player2.activeSelf, capsule.enabled));
-
-        cutscene.SendMessage("StartCutscene"); // the cutscene's animation event
-        player.SetActive(true);
         Input.SetAxis("Horizontal", -0.6f);
-        Input.SetButton("Jump", true);
         Engine.Step();
-        Assert.Equal((true, true, true), (player.activeSelf, walker.activeSelf, anim.GetBool("Started")));
-        Assert.Equal((180f, 0.6f), (MathF.Round(walker.transform.localEulerAngles.y), anim.GetFloat("Forward")));
-        Assert.Equal((-0.06f, 5f), (R(jumper.transform.position.x), body.velocity.y));
+        Assert.Equal((180f, 0.6f, false), (MathF.Round(walker.transform.localEulerAngles.y), anim.GetFloat("Forward"), capsule.enabled));
     }
 
     [Fact]
