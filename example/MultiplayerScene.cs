@@ -4,9 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// Scene 4, "Multiplayer": the Easy level without its start panel, with player 2, which spawns at the
-/// rooms' spawnPointMP, walks with the Horizontal axis and grabs with Grab; the first room holds a box on
-/// the obstacle layer at x = 7 (short of the enemy's beat) for it to carry. MPStart starts the music and
-/// the curtain; the map allows input after its first fade.
+/// rooms' spawnPointMP, walks with the Horizontal axis and grabs with Grab; the first room holds a rock
+/// (a falling box tagged ROCKS on the obstacle layer) at x = 7 (short of the enemy's beat) for it to
+/// carry, the switch room one 2 right of the pressure button, to carry onto it. MPStart starts the music
+/// and the curtain; the map allows input after its first fade.
 /// </summary>
 public static class MultiplayerScene
 {
@@ -25,15 +26,25 @@ public static class MultiplayerScene
             "groundLayer", (LayerMask)(1 << LevelScene.GroundLayer), "player1", player1);
         foreach (Transform variant in map.transform.Find("Room 1"))
         {
-            Builder.Put("Obstacle", variant, 7, 0.5f, null, ObstacleLayer).AddComponent<BoxCollider2D>();
+            Rock(variant, 7);
+        }
+        foreach (ButtonScript button in map.GetComponentsInChildren<ButtonScript>(true))
+        {
+            Rock(button.transform.parent, button.transform.localPosition.x + 2);
         }
         Builder.Object("MP Start").Add<MPStart>("startAnim", GameObject.Find("Cutscene").GetComponent<Animator>());
+    }
+
+    // A rock: a falling box on the obstacle layer, tagged ROCKS, which holds a pressure button it lies on.
+    private static void Rock(Transform variant, float x)
+    {
+        Builder.Box(variant, "Rock", x, 0.5f, 1, 1, "ROCKS", ObstacleLayer).AddComponent<Rigidbody2D>();
     }
 }
 
 /// <summary>
 /// The multiplayer part of the report: player 2's place and facing, whether it holds (and carries)
-/// something, and the curtain.
+/// something, and the curtain; the rocks shown.
 /// </summary>
 public static partial class Report
 {
@@ -48,6 +59,7 @@ public static partial class Report
             sb.AppendLine($"player 2: ({t.position.x:0.00}, {t.position.y:0.00}){(p2.gameObject.activeSelf ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
                 + $"  holding {(Peek<bool>(p2, "isGrabbing") ? "yes" : "no")}  carries {(carries.Length > 0 ? carries : "nothing")}"
                 + $"  curtain {(Peek<Animator>(start, "startAnim").GetBool("Begin") ? "begun" : "closed")}");
+            sb.AppendLine("rocks: " + string.Join("  ", GameObject.FindGameObjectsWithTag("ROCKS").Select(r => At(r.transform)).DefaultIfEmpty("none")));
         }
     }
 }

@@ -36,7 +36,7 @@ public class MultiplayerTests
         Input.SetButton("Grab", true);
         Engine.Step();
         Assert.Equal(6f, R(p2.position.x));
-        return p2.Cast<Transform>().Single(t => t.name == "Obstacle");
+        return p2.Cast<Transform>().Single(t => t.name == "Rock");
     }
 
     [Fact]
@@ -84,6 +84,33 @@ public class MultiplayerTests
         Input.SetButton("Grab", false);
         Engine.Step();
         Assert.Equal(room.name, obstacle.parent.name);
+    }
+
+    // G18 in the switch room: player 2 carries the rock from right of the pressure button onto it and lets go.
+    [Fact]
+    public void G18_ARockLeftOnTheButtonHoldsItOpensTheCageAndStartsThePlatforms()
+    {
+        MapGenerator map = ToMultiplayer();
+        map.StartCoroutine(map.SwitchRoom(2)); // as the next-room gates do
+        Game.Wait(2.1f);
+        var (cage, platform) = (Game.Find<CageRender>(), Game.Find<MovingPlatform>());
+        Vector3 at = platform.transform.position;
+        Input.SetAxis("Horizontal", 1);
+        Game.Wait(0.4f);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetButton("Grab", true);
+        Engine.Step();
+        Input.SetAxis("Horizontal", -1);
+        Game.Wait(0.3f);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetButton("Grab", false);
+        Game.Press(KeyCode.Space); // player 1 hops (30°, force 10), so time runs
+        Game.Press(KeyCode.Space);
+        Game.Wait(1.75f);
+        Game.Press(KeyCode.Space);
+        Game.Wait(0.5f);
+        Assert.Equal((false, 1), (cage.GetComponent<Collider2D>().enabled, cage.SwitchCount));
+        Assert.NotEqual(at, platform.transform.position);
     }
 
     [Fact]
