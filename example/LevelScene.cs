@@ -139,8 +139,8 @@ public static class LevelScene
                 var button = Builder.Box(t, "Pressure Button", 7 + d, -0.15f, 2, 0.3f, null, GroundLayer);
                 button.AddComponent<Animator>();
                 button.Add<ButtonScript>("Target", Builder.Box(t, "Cage", 13.5f + d, 1, 2, 2).Add<CageRender>("Switches", 1),
-                    "TargetMovingPlatform", Platform(t, 10 + d, -0.25f).Add<MovingPlatform>("leftLimit", 0f, "rightLimit", 0.5f, "Switches", 1),
-                    "TargetPlatformVertical", Platform(t, 10 + d, 3).Add<MovingPlatformVertical>("bottomLimit", 0f, "topLimit", 2f, "Switches", 1));
+                    "TargetMovingPlatform", Platform(t, "Moving Platform", 10 + d, -0.25f).Add<MovingPlatform>("leftLimit", 0f, "rightLimit", 0.5f, "Switches", 1),
+                    "TargetPlatformVertical", Platform(t, "Lift", 10 + d, 3).Add<MovingPlatformVertical>("bottomLimit", 0f, "topLimit", 2f, "Switches", 1));
                 break;
             case 'G':
                 Floor(t, -1, 17);
@@ -159,9 +159,9 @@ public static class LevelScene
 
     // A moving platform (a floor piece tagged MovingPlatform), still until its switches are held, with the
     // editor's aid that draws its range.
-    private static GameObject Platform(Transform parent, float x, float y)
+    private static GameObject Platform(Transform parent, string name, float x, float y)
     {
-        GameObject platform = Builder.Box(parent, "Moving Platform", x, y, 2, 0.5f, GlobalConstants.TagMovingPlatform, GroundLayer);
+        GameObject platform = Builder.Box(parent, name, x, y, 2, 0.5f, GlobalConstants.TagMovingPlatform, GroundLayer);
         platform.Add<SpriteRenderer>("sprite", new Sprite(new Vector2(2, 0.5f)));
         platform.AddComponent<DrawMovementPositionBorders>();
         return platform;

@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// The game's start: registers the build's scenes, loads scene 0, then reads one command a line from
@@ -33,7 +35,7 @@ public static class Program
             }
             if (!Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                Console.WriteLine("? " + line + " (commands: KeyCode name, wait S, axis NAME VALUE, button NAME down|up, mouse down|up X Y, touch began|moved|ended X Y, quit)");
+                Console.WriteLine("? " + line + " (commands: KeyCode name, wait S, axis NAME VALUE, button NAME down|up, mouse down|up X Y, touch began|moved|ended X Y, type TEXT, select NAME, quit)");
                 continue;
             }
             Console.WriteLine("> " + line);
@@ -70,6 +72,15 @@ public static class Program
             case "touch" when words.Length == 4 && Enum.TryParse(words[1], true, out TouchPhase phase):
                 Input.SetTouch(new Vector2(Number(words[2]), Number(words[3])), phase);
                 break;
+            case "type" when words.Length > 1 && HighlightedField() is InputField field:
+                field.text = string.Join(" ", words.Skip(1));
+                break;
+            case "select" when words.Length > 1 && GameObject.Find(string.Join(" ", words.Skip(1))) is GameObject selected:
+                // As the editor does on selecting an object after a change; no frame runs.
+                Engine.EditorMessage(selected, "OnValidate");
+                Engine.EditorMessage(selected, "OnDrawGizmosSelected");
+                Report.Selected = selected;
+                return true;
             default:
                 if (words.Length != 1 || !Enum.TryParse(words[0], out KeyCode key))
                 {
@@ -82,6 +93,12 @@ public static class Program
         return true;
     }
 
+    // The input field of the highlighted option, or of the option whose inner choice is highlighted.
+    private static InputField HighlightedField() => UnityEngine.Object.FindObjectsOfType(typeof(MenuOption)).Cast<MenuOption>()
+        .Where(o => o.transform.GetChild(0).gameObject.activeSelf)
+        .Select(o => (o.CompareTag(GlobalConstants.TagMenuOption) ? o.transform : o.transform.parent).GetComponentInChildren<InputField>())
+        .FirstOrDefault(f => f != null);
+
     private static float Number(string word)
     {
         return float.Parse(word, CultureInfo.InvariantCulture);
@@ -93,6 +110,9 @@ public static class Program
 /// </summary>
 public static partial class Report
 {
+    // The object the last select command selected, whose box the next report shows.
+    public static GameObject Selected;
+
     public static string Print()
     {
         var sb = new StringBuilder();
@@ -103,6 +123,13 @@ public static partial class Report
         EndScreen(sb);
         Multiplayer(sb);
         Mobile(sb);
+        if (Selected != null)
+        {
+            Vector3 c = Gizmos.LastCenter, s = Gizmos.LastSize;
+            sb.AppendLine($"selected: {Selected.name}  " + (Selected.GetComponent<DrawMovementPositionBorders>() == null ? "no box drawn"
+                : $"box drawn: colour {Gizmos.LastColor}  centre ({c.x:0.###}, {c.y:0.###})  size ({s.x:0.###}, {s.y:0.###})"));
+            Selected = null;
+        }
         return sb.ToString();
     }
 

@@ -122,10 +122,11 @@ public class MenuTests
         Assert.Equal(1.5f, Settings.ScrollTime);
         var field = Get<InputField>("Settings Menu/Scroll Time/Field");
         Assert.Equal("1.5", field.text);
-        field.text = "100";
-        Assert.Equal((60f, "60"), (Settings.ScrollTime, field.text));
-        field.text = "6o";
-        Assert.Equal((60f, "60"), (Settings.ScrollTime, field.text));
+        foreach (var (typed, value, shown) in new[] { ("7.5", 7.5f, "7.5"), ("100", 60f, "60"), ("6o", 60f, "60") })
+        {
+            Assert.True(Program.Run(new[] { "type", typed }));
+            Assert.Equal((value, shown), (Settings.ScrollTime, field.text));
+        }
         Game.Wait(0.1f);
         Game.Press(KeyCode.Space);
         Assert.Equal(5f, Settings.ScrollTime);

@@ -7,8 +7,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// G22–G25: the example's Multiplayer scene (scene 4) played with the axis and the Grab button, the
-/// levels' scenery seen in it, and the cutscene, walkers and editor aid on their smallest setups.
+/// G22–G25 and G18's rock: the example's Multiplayer scene (scene 4) played with the axis and the Grab
+/// button, the levels' scenery and the editor aid (its select command) seen in it, and the cutscene and
+/// walkers on their smallest setup.
 /// </summary>
 public class MultiplayerTests
 {
@@ -174,24 +175,23 @@ public class MultiplayerTests
     [Fact]
     public void G25_EditorDrawsTheEnemysAndTheLiftsRangeAsAHalfTransparentRedBox()
     {
-        Engine.Reset();
-        LevelScene.Build(DifficultyLevel.Easy);
-        Transform map = GameObject.FindGameObjectWithTag("MapGenerator").transform;
-        Enemy enemy = map.GetComponentsInChildren<Enemy>(true)[0].Set("leftLimit", -1f, "rightLimit", 3f);
+        MapGenerator map = ToMultiplayer();
+        Enemy enemy = Game.Find<Enemy>().Set("leftLimit", -1f, "rightLimit", 3f);
         Vector3 p = enemy.transform.position;
-        Assert.Equal((R(p.x + 1), R(p.y - 0.5f + 0.174f), 5f, 0.35f), Gizmo(enemy.gameObject)); // sprite 1 × 1
-        MovingPlatformVertical lift = map.GetComponentsInChildren<MovingPlatformVertical>(true)[0].Set("topLimit", 2f, "bottomLimit", 0f);
+        Assert.Equal((R(p.x + 1), R(p.y - 0.5f + 0.174f), 5f, 0.35f), Select("Enemy")); // sprite 1 × 1
+        map.StartCoroutine(map.SwitchRoom(2)); // as the next-room gates do
+        Game.Wait(2.1f);
+        MovingPlatformVertical lift = Game.Find<MovingPlatformVertical>().Set("topLimit", 2f, "bottomLimit", 0f);
         p = lift.transform.position;
-        Assert.Equal((R(p.x), R(p.y + 0.924f), 2f, 2.35f), Gizmo(lift.gameObject)); // sprite 2 × 0.5
+        Assert.Equal((R(p.x), R(p.y + 0.924f), 2f, 2.35f), Select("Lift")); // sprite 2 × 0.5
         Color c = Gizmos.LastColor;
         Assert.Equal((1f, 0f, 0f, 0.5f), (c.r, c.g, c.b, c.a));
     }
 
-    // The editor after a limit was changed and the object selected: OnValidate, then OnDrawGizmosSelected; the box drawn.
-    private static (float, float, float, float) Gizmo(GameObject go)
+    // The example's select command, as the editor after a limit was changed: the box drawn.
+    private static (float, float, float, float) Select(string name)
     {
-        Engine.EditorMessage(go, "OnValidate");
-        Engine.EditorMessage(go, "OnDrawGizmosSelected");
+        Assert.True(Program.Run(new[] { "select", name }));
         return (R(Gizmos.LastCenter.x), R(Gizmos.LastCenter.y), R(Gizmos.LastSize.x), R(Gizmos.LastSize.y));
     }
 }
