@@ -108,10 +108,11 @@ public class PlayerRender : MonoBehaviour
     private bool isFacingRight = true;
 
     /// <summary>
-    /// Current stage of the aim cycle; the gauge coroutines loop only while it equals their stage
-    /// and exit on their own once it changes.
+    /// Current stage of the aim cycle; the gauge coroutines loop only while it equals their stage,
+    /// and the one running is kept in gauge and stopped wherever its stage is left.
     /// </summary>
     private FiringState firingState;
+    private Coroutine gauge;
     /// <summary>
     /// Degrees counterclockwise from the +x axis, as fed to Quaternion.AngleAxis about
     /// Vector3.forward: 0 aims right, 90 straight up.
@@ -255,7 +256,7 @@ public class PlayerRender : MonoBehaviour
                     firingState = FiringState.ChooseAngle;
                     //Trigger the ChooseAngle coroutine. A coroutine allows for updates after a certain amount of time (each loop cycle takes the scroll time from the settings). 
                     //This means that the Povai doesn't scroll too fast.
-                    StartCoroutine(ChooseAngle());
+                    gauge = StartCoroutine(ChooseAngle());
                     //Set the flag as active (initially the arrow prefab was deactivated so that its position wasn't rendered above the povai, so they could not interfere with each other)
                     angleArrowPrefab.SetActive(true);
                 }
@@ -263,13 +264,14 @@ public class PlayerRender : MonoBehaviour
                 // A press in Initial while airborne does nothing, so the player cannot start
                 // aiming mid-flight.
                 break;
-            // Setting the state here is what ends the ChooseAngle loop on its next tick, leaving
-            // chosenAngle at the value the arrow last showed.
+            // Stopping the running ChooseAngle loop here leaves chosenAngle at the value the arrow
+            // last showed.
             case FiringState.ChooseAngle:
                 //Update the state to the next firing phase
                 firingState = FiringState.ChooseForce;
+                StopCoroutine(gauge);
                 //Trigger the coroutine
-                StartCoroutine(ChooseForce());
+                gauge = StartCoroutine(ChooseForce());
                 break;
             // The impulse is applied before the resets, which only reset the gauges and not
             // chosenAngle or chosenForce; chosenAngle 45 with chosenForce 10 gives direction
@@ -291,6 +293,7 @@ public class PlayerRender : MonoBehaviour
                 DestroyTraject();
                 //Update the state to the beginning state for a later input
                 firingState = FiringState.Initial;
+                StopCoroutine(gauge);
                 //Reverts the image back to the angle mask, for aesthetic reasons (as the arrow rotations are not symmetrical).
                 angleMeter.GetComponentInChildren<Image>().sprite = angleArrow;
                 //Revert all UI elements back to their initial state
@@ -325,9 +328,9 @@ public class PlayerRender : MonoBehaviour
                 break;
             //If the player hasn't chosen an angle, invoking the menu key will stop the coroutine and return the state back to the initial input state.
             case FiringState.ChooseAngle:
-                // The running ChooseAngle loop ends on its own at its next check once firingState
-                // is set to Initial below.
-                StopCoroutine(ChooseAngle());
+                // Stops the running ChooseAngle loop itself, so that one started again within a
+                // ScrollTime runs alone.
+                StopCoroutine(gauge);
                 ResetAngle();
                 DestroyTraject();
                 firingState = FiringState.Initial;
@@ -337,13 +340,13 @@ public class PlayerRender : MonoBehaviour
             //If the layer hasn't chosen a force, invoking the menu key will stop the coroutine that is making the scroll bar for force go back and forth,
             //and return the state to the angle state. This means that the player input no longer matters.
             case FiringState.ChooseForce:
-                // The ChooseForce loop ends at its next check because the state no longer equals
-                // ChooseForce, and the fresh ChooseAngle restarts the angle sweep from index 10.
-                StopCoroutine(ChooseForce());
+                // Stops the running ChooseForce loop itself, and the fresh ChooseAngle restarts the
+                // angle sweep from index 10.
+                StopCoroutine(gauge);
                 ResetForceCharge();
                 DestroyTraject();
                 firingState = FiringState.ChooseAngle;
-                StartCoroutine(ChooseAngle());
+                gauge = StartCoroutine(ChooseAngle());
                 break;
         }
 

@@ -167,19 +167,20 @@ public class LevelTests
         Game.Press(KeyCode.Escape);
         Assert.Equal(FiringState.Initial, Field<FiringState>(player, "firingState"));
 
-        Game.Wait(Tick * 0.6f);
+        // Each stage entered again within one ScrollTime runs its gauge alone.
         Game.Press(KeyCode.Space);
         Assert.Equal(0f, sprite.localEulerAngles.y, 1);
+        Game.Wait(Tick * 2.5f);
+        Assert.Equal(0f, Field<float>(player, "chosenAngle"));
         Game.Press(KeyCode.Space);
         Assert.Equal(LevelScene.Forces[0], slider.value);
         Assert.Contains(player.transform.Cast<Transform>(), t => t.CompareTag("Trajectory"));
-        Game.Wait(Tick * 3.5f);
-        Assert.Equal(10f, slider.value);
+        Game.Wait(Tick * 4.5f);
+        Assert.Equal(12f, slider.value);
         Assert.True(player.arrowMask.enabled);
         Game.Press(KeyCode.Escape);
         Assert.Equal(FiringState.ChooseAngle, Field<FiringState>(player, "firingState"));
         Assert.Equal(0f, slider.value);
-        Game.Wait(Tick * 0.6f);
         Game.Press(KeyCode.Space);
         Game.Wait(Tick * 2.5f);
         Assert.True(GameManagerRender.Instance.TimeStop);
