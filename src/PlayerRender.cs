@@ -17,8 +17,8 @@ using UnityEngine.UI;
 public class PlayerRender : MonoBehaviour
 {
     /// <summary>
-    /// TakeDamage removes a life only while this is true and clears it when it does; no code in
-    /// this class sets it back to true.
+    /// TakeDamage removes a life or ends the level only while this is true and clears it when it
+    /// removes one; no code in this class sets it back to true.
     /// </summary>
     public bool canTakeDamage = true;
     
@@ -426,8 +426,8 @@ public class PlayerRender : MonoBehaviour
             //Used to respawn the Povai to a previous level
             StartCoroutine(mapGenerator.RespawnRoutine());
         }
-        //If the Povai has no health remaining, then the povai is destroyed and the game ends
-        else
+        //If the Povai has no health remaining, then the povai is destroyed and the game ends; a hit while it respawns costs nothing
+        else if (canTakeDamage == true)
         {
             //Destroys the Povai
             Destroy(gameObject);

@@ -292,7 +292,11 @@ public class LevelTests
     {
         Play();
         Begin();
-        Hop(0, 1, 2);
+        Hop(0, 1, 0);
+        Until(() => player.Player.Health == 2);
+        // A second hit while the player respawns costs nothing.
+        player.TakeDamage();
+        Game.Wait(2);
         Assert.Equal(2, player.Player.Health);
         Assert.Equal(2, Hearts);
         Game.Wait(2);
