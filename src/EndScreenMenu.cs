@@ -35,8 +35,9 @@ public class EndScreenMenu : MonoBehaviour
         if (GameManagerRender.Level.GameStatus == GameStatus.LevelPassed)
         {
             score.text = string.Format("{0}", MapGenerator.amountOfMoves);
-            stars.Reverse();
-            for (int i = stars.Count - amountOfStarsToDisplay, j = 0; j < i; j++)
+            // The first star is always earned, so the others take their earned look back from it.
+            stars.ForEach(s => { s.color = stars[0].color; s.rectTransform.sizeDelta = stars[0].rectTransform.sizeDelta; });
+            for (int j = amountOfStarsToDisplay; j < stars.Count; j++)
             {
                 Image star = stars[j];
                 Color color;

@@ -33,6 +33,12 @@ public class LevelTests
         Game.Wait(0.1f);
         Game.Press(KeyCode.Space);
         Game.Wait(0.1f + (planet + 0.5f) * Tick);
+        Enter();
+    }
+
+    // Presses the highlighted button that starts a level (a planet, Replay) and waits out the first fade.
+    private static void Enter()
+    {
         Game.Press(KeyCode.Space);
         Game.Wait(1.5f);
         map = Game.Find<MapGenerator>();
@@ -68,11 +74,18 @@ public class LevelTests
         Hop(0, 3, 2.5f);
     }
 
-    // Plays the Easy level from its start to the escape room, collecting all three, with extra short hops
-    // before the first gate.
-    private static void ToTheEscapeRoom(int extraHops)
+    // Plays the Easy level from its start (or from the End Screen's Replay) to the escape room, collecting
+    // all three, with extra short hops before the first gate.
+    private static void ToTheEscapeRoom(int extraHops, bool replay = false)
     {
-        Play();
+        if (replay)
+        {
+            Enter();
+        }
+        else
+        {
+            Play();
+        }
         Begin();
         Hop(5, 3);
         for (int i = 0; i < extraHops; i++)
@@ -108,6 +121,8 @@ public class LevelTests
     private static Vector3 Spawn(int room) => map.SelectedRoomVariants[room].spawnPoint.position;
 
     private static int Hearts => Field<HealthBarRender>(player, "healthBar").transform.Cast<Transform>().Count(t => t.name == "Heart(Clone)");
+
+    private static float[] Stars => Game.Find<EndScreenMenu>().GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Star")).Select(i => (float)Math.Round(i.color.a, 2)).ToArray();
 
     private static string EndText => Field<TMPro.TextMeshProUGUI>(Game.Find<EndScreen>(), "endStateText").text;
 
@@ -398,22 +413,26 @@ public class LevelTests
         Assert.Equal(2, PlayerPrefs.GetInt("HighScore"));
         var menu = Game.Find<EndScreenMenu>();
         Assert.Equal("11", Field<Text>(menu, "score").text);
-        Assert.Equal(new[] { 1f, 1f, 0.2f }, menu.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Star")).Select(i => (float)Math.Round(i.color.a, 2)));
+        Assert.Equal(new[] { 1f, 1f, 0.2f }, Stars);
     }
 
     // The other bands of the same rule: less than 2 moves over the average earn 3 stars, more than 5 earn 1
-    // (hops in the last room are not counted).
+    // (hops in the last room are not counted). The second pass comes after Replay in the same run: its End
+    // menu shows its own stars (G20) and the high score grows by them.
     [Fact]
     public void TheStarsFollowTheMovesOverTheAverage()
     {
-        foreach (var (over, stars) in new[] { (1, 3), (6, 1) })
+        int score = 0;
+        foreach (var (over, stars) in new[] { (6, 1), (1, 3) })
         {
-            ToTheEscapeRoom(0);
+            ToTheEscapeRoom(0, score > 0);
             MapGenerator.amountOfMoves = map.RoomsForCalculatingMoves.Sum(r => r.averageAmountOfMoves) + over;
-            Hop(0, 0);
+            Hop(0, 0, 0);
+            Until(() => Game.Find<EndScreen>() != null);
 
             Assert.Equal("Congratulations! Level Passed!", EndText);
-            Assert.Equal((stars, stars), (EndScreenMenu.amountOfStarsToDisplay, GameManagerRender.HighScore.Score));
+            Assert.Equal((stars, score += stars), (EndScreenMenu.amountOfStarsToDisplay, GameManagerRender.HighScore.Score));
+            Assert.Equal(stars, Stars.Count(a => a == 1));
         }
     }
 
@@ -433,13 +452,10 @@ public class LevelTests
         Assert.Equal(MenuType.End, MenuContainerRender.Menu.Type);
         Assert.Equal(350, ((RectTransform)menu.transform).sizeDelta.y);
         Assert.False(Field<Text>(menu, "score").enabled);
-        Game.Press(KeyCode.Space);
-        Game.Wait(1.5f);
+        Enter();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("Jumps: 0", GameObject.Find("Main UI Canvas/Jump Text").GetComponent<Text>().text);
 
-        map = Game.Find<MapGenerator>();
-        player = Report.Peek<PlayerRender>(map, "playerRender");
         Begin();
         for (int i = 0; i < 3; i++)
         {
