@@ -25,6 +25,8 @@ public class EscapePointMobile : MonoBehaviour {
             if (player.Collectibles == 3) {
                 GameManagerRenderMobile.Level.GameStatus = GameStatus.LevelPassed;
                 SceneManager.LoadScene("End Screen");
+                GameManagerRenderMobile.gameManager.ShuffleCollectibles();
+                GameManagerRenderMobile.gameManager.collecIndex = 0;
             }
         }
     }

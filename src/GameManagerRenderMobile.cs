@@ -112,6 +112,7 @@ public class GameManagerRenderMobile : MonoBehaviour
     /// </summary>
     public void UpdateCollectibles()
     {
+        GetPlayerRenderMobileInstance();
         player.Collectibles += 1;
     }
 

@@ -194,7 +194,11 @@ public class MobileTests
         Touch(TouchPhase.Began, 0, 0);
         Engine.Step();
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.Equal(3, Game.Find<PlayerRenderMobile>().player.Health);
+        player = Game.Find<PlayerRenderMobile>();
+        map = Game.Find<MapGeneratorMobile>();
+        Assert.Equal(3, player.player.Health);
+        Pass();
+        Assert.Equal("Congratulations! Level Passed!", EndText);
     }
 
     [Fact]
