@@ -172,12 +172,11 @@ public static partial class Report
         var render = map ? Peek<PlayerRenderMobile>(map, "playerRender") : null;
         if (render)
         {
-            Vector3 p = render.transform.position;
             int hearts = GameObject.Find("Main UI Canvas/Health Bar").transform.Cast<Transform>().Count(t => t.name == "Heart(Clone)");
             int dots = render.transform.Cast<Transform>().Count(t => t.name == "linecurve(Clone)");
             int markers = Object.FindObjectsOfType(typeof(SpriteRenderer)).Count(s => s.name == "linecurve(Clone)") - dots;
             float angle = Peek<float>(render, "chosenAngle"), force = Peek<float>(render, "chosenForce");
-            sb.AppendLine($"player: ({p.x:0.00}, {p.y:0.00}){(render.gameObject.activeSelf ? "" : " hidden")}  room: {map.currentRoomIndex + 1}"
+            sb.AppendLine($"player: {At(render)}{(render.gameObject.activeSelf ? "" : " hidden")}  room: {map.currentRoomIndex + 1}"
                 + $"  hearts: {hearts}  collectibles: {render.player.Collectibles}");
             sb.AppendLine($"aim: angle {angle:0.0}  force {force:0.00}  markers {markers}  arc dots {dots}"
                 + $"  player UI {(render.playerUI.activeSelf ? "shown" : "hidden")}  time stopped {GameManagerRenderMobile.Instance.TimeStop}");

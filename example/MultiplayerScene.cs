@@ -64,7 +64,7 @@ public static partial class Report
         {
             Transform t = p2.transform;
             string carries = string.Join(", ", t.Cast<Transform>().Where(c => c.gameObject.layer == MultiplayerScene.ObstacleLayer).Select(c => c.name));
-            sb.AppendLine($"player 2: ({t.position.x:0.00}, {t.position.y:0.00}){(p2.gameObject.activeInHierarchy ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
+            sb.AppendLine($"player 2: {At(t)}{(p2.gameObject.activeInHierarchy ? "" : " hidden")} facing {(t.localScale.x < 0 ? "left" : "right")}"
                 + $"  holding {(Peek<bool>(p2, "isGrabbing") ? "yes" : "no")}  carries {(carries.Length > 0 ? carries : "nothing")}"
                 + $"  curtain {(Peek<Animator>(start, "startAnim").GetBool("Begin") ? "begun" : "closed")}");
             sb.AppendLine("rocks: " + string.Join("  ", GameObject.FindGameObjectsWithTag("ROCKS").Select(r => At(r.transform)).DefaultIfEmpty("none")));
