@@ -25,7 +25,8 @@ public static class LevelScene
     public static readonly float[] Angles = { 180, 165, 150, 135, 120, 105, 90, 75, 60, 45, 30, 15, 0 };
     public static readonly float[] Forces = { 4, 6, 8, 10, 12 };
 
-    public static PlayerRender Build(DifficultyLevel level, bool startPanel = true)
+    // beforeMap builds what a level holds beside the player (player 2) between the player and the map.
+    public static PlayerRender Build(DifficultyLevel level, bool startPanel = true, System.Action beforeMap = null)
     {
         string kinds = level == DifficultyLevel.Easy ? "SHWGE" : level == DifficultyLevel.Medium ? "SHHWGE" : "SHHHWGE";
 
@@ -69,6 +70,7 @@ public static class LevelScene
         // The cutscene keeps the player hidden until its clip's event shows it.
         cutscene.gameObject.Add<introcutscene>("player", player, "actualPlayer", player, "playerAnim", cutscene);
         cutscene.gameObject.AddComponent<CutsceneClip>();
+        beforeMap?.Invoke();
 
         var map = Builder.Put("Map", null, 0, 0, "MapGenerator").AddComponent<MapGenerator>();
         var bounce = new PhysicsMaterial2D { name = "Bounce" };

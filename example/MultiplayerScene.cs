@@ -15,9 +15,11 @@ public static class MultiplayerScene
 
     public static void Build()
     {
-        PlayerRender player1 = LevelScene.Build(DifficultyLevel.Easy, false);
+        // Player 2 is built before the map, so its Update (TimeStop false while it walks) comes after the
+        // player's (TimeStop while grounded) and before the enemies and platforms read it.
+        GameObject player2 = null;
+        PlayerRender player1 = LevelScene.Build(DifficultyLevel.Easy, false, () => player2 = Builder.Put("Player 2", null, 5.5f, 0.5f, null, 0, false));
         var map = GameObject.FindGameObjectWithTag(GlobalConstants.TagMapGenerator).GetComponent<MapGenerator>();
-        GameObject player2 = Builder.Put("Player 2", null, 5.5f, 0.5f, null, 0, false);
         player2.AddComponent<Rigidbody2D>();
         player2.AddComponent<BoxCollider2D>();
         player2.AddComponent<Animator>();

@@ -52,10 +52,17 @@ public class MultiplayerTests
         Assert.Equal((room.spawnPoint.position, room.spawnPointMP.position), (Game.Find<PlayerRender>().transform.position, p2.position));
         Assert.True(GameManagerRender.Instance.TimeStop);
 
+        // With player 1 grounded, the enemy walks while player 2 walks and stands while it stands.
+        Transform enemy = room.GetComponentInChildren<Enemy>().transform;
+        Vector3 at = enemy.position;
         Input.SetAxis("Horizontal", -1);
         Engine.Step();
         Assert.Equal((5.3f, -1f), (R(p2.position.x), p2.localScale.x));
+        Assert.NotEqual(at, enemy.position);
+        at = enemy.position;
         Input.SetAxis("Horizontal", 0);
+        Engine.Step();
+        Assert.Equal(at, enemy.position);
         Game.Find<PlayerRender>().TakeDamage(); // as spikes, an enemy or a fall zone do
         Game.Wait(1.1f);
         Assert.Equal(room.spawnPointMP.position, p2.position);
