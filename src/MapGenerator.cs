@@ -47,6 +47,8 @@ public class MapGenerator : MonoBehaviour
     private RoomVariant previousChosenRoomVariant;
     private bool hasSpawned;
     private RoomVariant currentRoom;
+    // Set while a SwitchRoom started by Update runs, so that a fade is not started again every frame.
+    private bool isSwitching;
 
     public static int amountOfMoves = 0;
 
@@ -71,7 +73,11 @@ public class MapGenerator : MonoBehaviour
 
     private void Update()
     {
-        StartCoroutine(this.SwitchRoom(this.CurrentRoomIndex));
+        if (!this.isSwitching)
+        {
+            this.isSwitching = true;
+            StartCoroutine(this.SwitchRoom(this.CurrentRoomIndex));
+        }
     }
 
     private RoomVariant ChooseRoomVariant(Room room)
@@ -172,6 +178,7 @@ public class MapGenerator : MonoBehaviour
                 }
             }
         }
+        this.isSwitching = false;
     }
 
     public void SpawnPlayer()

@@ -29,6 +29,8 @@ public class MapGeneratorMobile : MonoBehaviour
     public RoomVariant currentRoom;
     public int currentRoomIndex;
     private bool hasSpawned;
+    // Set while a SwitchRoom started by Update runs, so that a fade is not started again every frame.
+    private bool isSwitching;
     
     public Player2Controller player2Render;
     
@@ -50,7 +52,11 @@ public class MapGeneratorMobile : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        StartCoroutine(SwitchRoom(currentRoomIndex));
+        if (!isSwitching)
+        {
+            isSwitching = true;
+            StartCoroutine(SwitchRoom(currentRoomIndex));
+        }
     }
 
     /// <summary>
@@ -148,6 +154,7 @@ public class MapGeneratorMobile : MonoBehaviour
                 GameManagerRenderMobile.Instance.CanInput = true;
             }
         }
+        isSwitching = false;
     }
 
     /// <summary>

@@ -270,6 +270,11 @@ public class LevelTests
         WaitShown();
         Assert.Equal(0, map.CurrentRoomIndex);
         Assert.Equal(Spawn(0), player.transform.position);
+        // One fade a switch: once input is back, the menu key's pause keeps it off.
+        Game.Wait(1.1f);
+        Game.Press(KeyCode.Escape);
+        Game.Wait(0.2f);
+        Assert.False(GameManagerRender.Instance.CanInput);
     }
 
     [Fact]
