@@ -56,10 +56,10 @@ public class ObstacleCollisionDetection : MonoBehaviour
             this.animator.SetTrigger("Bounce"); //play animation
             AddBounce(collision.gameObject); //add bounciness
 
-            if(collision.gameObject.GetComponent<Rigidbody2D>().velocity.y >= 0F)
+            if(collision.gameObject.GetComponent<Rigidbody2D>().velocity.x >= 0F)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 5f, ForceMode2D.Impulse);
-            } else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.y < 0F)
+            } else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.x < 0F)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 5f, ForceMode2D.Impulse);
             }

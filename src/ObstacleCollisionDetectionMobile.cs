@@ -37,11 +37,11 @@ public class ObstacleCollisionDetectionMobile : MonoBehaviour
         }
         if (collision.gameObject.CompareTag("Player") && gameObject.CompareTag("Bounce"))
         {
-            if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.y >= 0)
+            if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.x >= 0)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 5, ForceMode2D.Impulse);
             }
-            else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.y < 0)
+            else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.x < 0)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 5, ForceMode2D.Impulse);
             }
@@ -61,11 +61,11 @@ public class ObstacleCollisionDetectionMobile : MonoBehaviour
         if (collision.gameObject.CompareTag("Player") && gameObject.CompareTag("Bounce"))
         {
             AddBounce(collision.gameObject);
-            if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.y >= 0)
+            if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.x >= 0)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 5, ForceMode2D.Impulse);
             }
-            else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.y < 0)
+            else if (collision.gameObject.GetComponent<Rigidbody2D>().velocity.x < 0)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 5, ForceMode2D.Impulse);
             }

@@ -350,7 +350,7 @@ public class LevelTests
             Game.Wait(0.02f);
         }
         Assert.Equal("Bounce", box.sharedMaterial.name);
-        Assert.Equal(5, Math.Abs(body.velocity.x - before), 3);
+        Assert.Equal(5, body.velocity.x - before, 3); // falling onto it on its way right: pushed right
         Game.Wait(2);
         Assert.Null(box.sharedMaterial);
     }

@@ -205,7 +205,7 @@ public class MobileTests
     public void M8_TheBouncePadPushesSidewaysAndLendsItsMaterialUntilLeft()
     {
         Start();
-        Shoot(-120, -40);
+        Shoot(-100, -100); // falls onto the pad on its way right
         var box = player.GetComponent<BoxCollider2D>();
         float before = player.GetComponent<Rigidbody2D>().velocity.x;
         Until(() => box.sharedMaterial != null);
