@@ -18,6 +18,7 @@ public class Player2Controller : MonoBehaviour
     private bool isMoving = false;
     private Animator animator;
     private Transform parent;
+    private Transform grabbed;
     [SerializeField] PlayerRender player1;
     private int direction = 1; // facing right
 
@@ -84,11 +85,12 @@ public class Player2Controller : MonoBehaviour
         {
             isGrabbing = true;
             Debug.Log("Grab");
-            hit.transform.parent = gameObject.transform;
+            grabbed = hit.transform;
+            grabbed.parent = gameObject.transform;
         }
-        else if (Input.GetButtonUp("Grab") && hit)
+        else if (Input.GetButtonUp("Grab") && isGrabbing)
         {
-            hit.transform.parent = parent;
+            grabbed.parent = parent;
             isGrabbing = false;
         }
     }

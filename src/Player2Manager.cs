@@ -33,7 +33,7 @@ public class Player2Manager : MonoBehaviour
             rigidbody.AddForce(transform.up * jumpForce, ForceMode2D.Impulse);
         }
 
-        float translation = Input.GetAxis("Horizontal") * speed;
+        float translation = Input.GetAxis("Horizontal") * speed * Time.deltaTime;
 
         transform.Translate(translation, 0, 0);
     }

@@ -82,16 +82,28 @@ public class MultiplayerTests
         Assert.Equal(5.533f, R(p2.position.x)); // let go: back to 0.2 a frame
     }
 
-    // Fails while Player2Controller takes the hit's parent every frame: once held, that is player 2 itself.
+    // Letting go leaves the obstacle in its room: held for a frame (once held, the hit's parent is player 2
+    // itself), and once carried into the enemy, onto which it rides up, out of the grab ray.
     [Fact]
     public void LettingGoLeavesTheObstacleInItsRoom()
     {
         MapGenerator map = ToMultiplayer();
-        Transform room = map.SelectedRoomVariants[0].transform;
-        Transform obstacle = WalkToTheObstacleAndGrab(map.player2Render.transform);
+        Transform room = map.SelectedRoomVariants[0].transform, p2 = map.player2Render.transform;
+        Transform obstacle = WalkToTheObstacleAndGrab(p2);
         Input.SetButton("Grab", false);
         Engine.Step();
         Assert.Equal(room.name, obstacle.parent.name);
+
+        Input.SetButton("Grab", true);
+        Input.SetAxis("Horizontal", 1);
+        for (int i = 0; i < 50 && obstacle.position.y < 1.5f; i++)
+        {
+            Engine.Step();
+        }
+        Input.SetAxis("Horizontal", 0);
+        Input.SetButton("Grab", false);
+        Engine.Step();
+        Assert.Equal((1.5f, room.name), (R(obstacle.position.y), obstacle.parent.name));
     }
 
     // G18 in the switch room: player 2 carries the rock from right of the pressure button onto it and lets go.
@@ -168,7 +180,8 @@ public class MultiplayerTests
         Engine.Step();
         Assert.Equal(5f, R(p2.GetComponent<Rigidbody2D>().velocity.y));
 
-        // CharacterMotion and DELET, on their smallest setups (no object of a scene fits them).
+        // CharacterMotion and DELET, on their smallest setups (no object of a scene fits them), and
+        // Player2Manager's own walk (0 in the scene).
         Engine.Reset();
         GameObject walker = new GameObject("Walker");
         Animator anim = walker.AddComponent<Animator>();
@@ -179,9 +192,11 @@ public class MultiplayerTests
         GameObject delet = new GameObject("DELET");
         delet.AddComponent<BoxCollider2D>().isTrigger = true;
         delet.AddComponent<DELET>();
+        Transform manager = new GameObject("Player2Manager").AddComponent<Player2Manager>().transform; // walks 10 a second
         Input.SetAxis("Horizontal", -0.6f);
         Engine.Step();
         Assert.Equal((180f, 0.6f, false), (MathF.Round(walker.transform.localEulerAngles.y), anim.GetFloat("Forward"), capsule.enabled));
+        Assert.Equal(-0.12f, R(manager.position.x));
     }
 
     [Fact]
