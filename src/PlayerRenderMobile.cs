@@ -123,7 +123,7 @@ public class PlayerRenderMobile : MonoBehaviour
         {
             MobileInput();
 
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
             {
                 if (!IsScreenPressed)
                 {
@@ -144,7 +144,7 @@ public class PlayerRenderMobile : MonoBehaviour
                 IsScreenPressed = true;
             }
 
-            if (Input.GetMouseButtonUp(0))
+            if (Input.GetMouseButtonUp(0) && IsScreenPressed)
             {
                 PressedPosition = new Vector2();
                 IsScreenPressed = false;
@@ -181,6 +181,8 @@ public class PlayerRenderMobile : MonoBehaviour
             switch (touch.phase)
             {
                 case TouchPhase.Began:
+                    // Until a drag, the press holds no force, so a tap does not repeat the last shot.
+                    chosenForce = 0;
                     PressedPosition = Camera.main.ScreenToWorldPoint(touch.position);
                     PressedIndicator = Instantiate(trajectoryDotPrefab, PressedPosition, Quaternion.identity);
                     PressedIndicator.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
@@ -194,7 +196,7 @@ public class PlayerRenderMobile : MonoBehaviour
                     playerUI.SetActive(true);
                     GameManagerRenderMobile.Instance.TimeStop = true;
                     break;
-                case TouchPhase.Moved:
+                case TouchPhase.Moved when PressedIndicator != null:
                     PressedLineRenderer.SetPosition(0, PressedIndicator.transform.position);
                     PressedLineRenderer.SetPosition(1, DragIndicator.transform.position);
                     LimitPositionOfDragIndicator();
@@ -207,7 +209,7 @@ public class PlayerRenderMobile : MonoBehaviour
                     Vector2 startVelocity = Quaternion.AngleAxis(chosenAngle, Vector3.forward) * Vector3.right * chosenForce;
                     DrawTraject(startPos, startVelocity);
                     break;
-                case TouchPhase.Ended:
+                case TouchPhase.Ended when PressedIndicator != null:
                     PressedPosition = new Vector2();
                     Destroy(PressedIndicator);
                     Destroy(DragIndicator);
@@ -266,7 +268,7 @@ public class PlayerRenderMobile : MonoBehaviour
     {
         Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-        if (isMobile)
+        if (Input.touchCount > 0)
         {
             mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
         }

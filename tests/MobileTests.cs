@@ -237,5 +237,38 @@ public class MobileTests
         Touch(TouchPhase.Began, 0, 0);
         Assert.Equal(0, Markers);
         Assert.False(GameManagerRenderMobile.Instance.TimeStop);
+        // Nor do its drag and release on the ground, a touch's or the mouse's.
+        Input.SetMouse(new Vector3(960, 540), true);
+        Until(() => Report.Peek<bool>(player, "isGrounded"));
+        Game.Wait(0.5f);
+        Touch(TouchPhase.Moved, -120, -40);
+        Assert.DoesNotContain(player.transform.Cast<Transform>(), t => t.name == "linecurve(Clone)");
+        Touch(TouchPhase.Ended, 0, 0);
+        Input.SetMouse(new Vector3(960, 540), false);
+        Engine.Step();
+        Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.y, 0.01f);
+        // A tap on the ground does not repeat the last shot.
+        Touch(TouchPhase.Began, 0, 0);
+        Touch(TouchPhase.Ended, 0, 0);
+        Engine.Step();
+        Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.y, 0.01f);
+    }
+
+    // A touch that the device also reports as the mouse's button is taken once; with no touch down, the mouse aims.
+    [Fact]
+    public void ATouchIsTakenOnceAndTheMouseAimsAfterIt()
+    {
+        Start();
+        Input.SetMouse(new Vector3(960, 540), true);
+        Touch(TouchPhase.Began, 0, 0);
+        Assert.Equal(2, Markers);
+        Input.SetMouse(new Vector3(960, 540), false);
+        Touch(TouchPhase.Ended, 0, 0);
+        Input.SetMouse(new Vector3(960, 540), true);
+        Engine.Step();
+        Input.SetMouse(new Vector3(840, 500), true);
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(18.43f, Report.Peek<float>(player, "chosenAngle"), 0.01f);
     }
 }
