@@ -25,8 +25,9 @@ public class ValidatorTests
     [Fact]
     public void G26_DigitValidatorTakesDigitsOnly()
     {
-        Type(new TMP_DigitValidator(), "4a-2 9", out int pos, out string accepted);
+        string text = Type(new TMP_DigitValidator(), "4a-2 9", out int pos, out string accepted);
         Assert.Equal("429", accepted);
+        Assert.Equal("429", text);
         Assert.Equal(3, pos);
     }
 

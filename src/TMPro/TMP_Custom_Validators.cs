@@ -23,6 +23,7 @@ namespace TMPro
             // digit scripts are rejected.
             if (ch >= '0' && ch <= '9')
             {
+                text += ch;
                 pos += 1;
                 return ch;
             }
