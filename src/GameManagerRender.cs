@@ -109,6 +109,8 @@ public class GameManagerRender : MonoBehaviour
     private IEnumerator GetPlayerRenderInstance()
     {
         GameObject playerGameObject = null;
+        // The scene that Play loads is there from the next frame on.
+        yield return null;
 
         while (!playerGameObject)
         {
@@ -135,6 +137,7 @@ public class GameManagerRender : MonoBehaviour
     private IEnumerator GetMapGeneratorInstance()
     {
         GameObject mapGeneratorGameObject = null;
+        yield return null;
 
         while (!mapGeneratorGameObject)
         {

@@ -43,7 +43,10 @@ public class GameManagerRenderMobile : MonoBehaviour
         }
         
         Instance = new GameManager();
-        Level = new Level(0);
+        if (gameManager == this)
+        {
+            Level = new Level(0);
+        }
 
     }
 

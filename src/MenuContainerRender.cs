@@ -37,6 +37,7 @@ public class MenuContainerRender : MonoBehaviour
         {
             // destroys extra menu container instances
             Destroy(gameObject);
+            return;
         }
 
         Menu = new Menu(MenuType.Main, true);
