@@ -74,9 +74,9 @@ public class AutoScroll : MonoBehaviour
     bool previousAutoScroll = true;
 
     /// <summary>
-    /// This function is called every fixed framerate frame, if the MonoBehaviour is enabled.
+    /// This function is called every frame, if the MonoBehaviour is enabled, so no key press is missed.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
 
         if (GameManagerRender.Settings.AutoScroll && didStartScrolling == false)

@@ -50,9 +50,9 @@ public class StartMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called in an interval of 0.02s while the game is running.
+    /// Called once per frame while the game is running, so no key press is missed.
     /// </summary>
-    void FixedUpdate() {
+    void Update() {
         // Calculate the amount of moves needed.
         if (mapGenerator.RoomsForCalculatingMoves.Count > 0 && !hasCalculatedAmountOfMovesNeeded) {
             var amountOfMovesNeeded = 0;
