@@ -320,8 +320,8 @@ public class PlayerRender : MonoBehaviour
                 break;
             //If the player is choosing to open or close the menu
             case FiringState.Initial:
-                // This branch only opens the menu; it never closes it.
-                if (!MenuContainerRender.Menu.IsOpen)
+                // This branch only opens the menu, where there is one; it never closes it.
+                if (MenuContainerRender.Menu != null && !MenuContainerRender.Menu.IsOpen)
                 {
                     MenuContainerRender.MenuContainer.ToggleMenu(true);
                 }

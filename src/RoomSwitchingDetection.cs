@@ -38,6 +38,7 @@ public class RoomSwitchingDetection : MonoBehaviour
     {
         if (collision.CompareTag("Player"))
         {
+            if (src != null)
             src.PlayOneShot(trans, 0.2f);
             if (gameObject.CompareTag("PreviousRoom"))
             {
