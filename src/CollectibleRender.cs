@@ -66,8 +66,8 @@ public class CollectibleRender : MonoBehaviour
     /// <param name="collider">The collider of the colliding object.</param>
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        // if the method has been called, then stop
-        if (called)
+        // if the method has been called, or the item is being collected, then stop
+        if (called || collecting)
         {
             return;
         }

@@ -11,6 +11,7 @@ public class CollectibleRenderMobile : MonoBehaviour
     private PlayerRenderMobile playerRender;
     private Player player;
     private bool starticle;
+    private bool collecting;
     private ParticleSystem part;
 
     #endregion
@@ -64,8 +65,8 @@ public class CollectibleRenderMobile : MonoBehaviour
     /// <param name="collider">Object being collided with.</param>
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        // Specifies which gameObject has been collided with.
-        if (collider.tag == "Player")
+        // Specifies which gameObject has been collided with, once per collection.
+        if (collider.tag == "Player" && !collecting)
         {
             audioSrc.Play();
             gameManager.UpdateCollectibles();
@@ -82,6 +83,7 @@ public class CollectibleRenderMobile : MonoBehaviour
     /// </summary>
     private void Collect()
     {
+        collecting = true;
         Animator anim = gameObject.GetComponent<Animator>();
 
         if (anim != null)

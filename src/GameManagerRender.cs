@@ -182,7 +182,7 @@ public class GameManagerRender : MonoBehaviour
         for (int i = 0; i < collectiblePrefabsLength; i++)
         {
             // gets random position within the collectible prefab array
-            int rand = Random.Range(0, collectiblePrefabsLength);
+            int rand = Random.Range(i, collectiblePrefabsLength);
 
             // creates a temporary reference to the collectible prefab at the random index
             var go = collectiblePrefabs[rand];

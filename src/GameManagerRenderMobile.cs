@@ -128,7 +128,7 @@ public class GameManagerRenderMobile : MonoBehaviour
         for (int i = 0; i < collec.Length; i++)
         {
             Debug.Log(collec[i]);
-            int randomIndex = Random.Range(0, collec.Length);
+            int randomIndex = Random.Range(i, collec.Length);
 
             tempGO = collec[randomIndex];
             collec[randomIndex] = collec[i];
