@@ -92,7 +92,6 @@ public class PlayerRenderMobile : MonoBehaviour
     private GameObject DragIndicator { get; set; }
     private Vector2 PreviousDragIndicatorPosition { get; set; }
     private float NotClampedAngleBetweenIndicators { get; set; }
-    private bool isMobile;
     #endregion
 
     #region Monobehavior Methods
@@ -216,7 +215,6 @@ public class PlayerRenderMobile : MonoBehaviour
                     Shoot();
                     break;
             }
-            isMobile = true;
         }
     }
 
