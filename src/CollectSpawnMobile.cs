@@ -18,10 +18,10 @@ public class CollectSpawnMobile : MonoBehaviour
         management = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManagerRenderMobile>();
         if (management.collecIndex < 3)
         {
-            GameObject spawn = management.collec[management.collecIndex];
+            GameObject prefab = management.collec[management.collecIndex];
             management.collecIndex += 1;
-            GameObject temp = Instantiate(spawn, transform.position, Quaternion.identity);
-            temp.transform.parent = map.selectedRoomVariants[map.currentRoomIndex].transform;
+            GameObject collectible = Instantiate(prefab, transform.position, Quaternion.identity);
+            collectible.transform.parent = map.selectedRoomVariants[map.currentRoomIndex].transform;
         }
         Destroy(gameObject);
     }

@@ -18,12 +18,12 @@ public class CollectibleSpawner : MonoBehaviour
 
         if (gameManager.collectibleIndex < 3)
         {
-            GameObject instance = gameManager.collectiblePrefabs[gameManager.collectibleIndex];
+            GameObject prefab = gameManager.collectiblePrefabs[gameManager.collectibleIndex];
 
             gameManager.collectibleIndex++;
 
             // instantiates the prefab and give it the position of this instance
-            GameObject roomInstance = Instantiate(instance, transform.position, Quaternion.identity); 
+            GameObject roomInstance = Instantiate(prefab, transform.position, Quaternion.identity); 
 
             // makes the instantiated prefab a child of the room
             roomInstance.transform.parent = mapGenerator.SelectedRoomVariants[mapGenerator.CurrentRoomIndex].transform; 

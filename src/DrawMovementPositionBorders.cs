@@ -73,7 +73,7 @@ public class DrawMovementPositionBorders : MonoBehaviour
         Gizmos.DrawCube(center, size);
     }
 
-    public void GetInitialPosition(Vector3 initialPosition)
+    public void SetInitialPosition(Vector3 initialPosition)
     {
         InitialPosition = initialPosition;
     }

@@ -55,19 +55,19 @@ public class EndScreenMenu : MonoBehaviour
     /// <param name="levelStatus">Current level status.</param>
     public void ResizeMenu(GameStatus levelStatus) {
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        bool hasDied = false;
+        bool hasPassed = false;
         if (levelStatus == GameStatus.LevelFailed)
         {
             rt.sizeDelta = new Vector2(rt.sizeDelta.x, 350f);
         }
         else
         {
-            hasDied = true;
+            hasPassed = true;
             rt.sizeDelta = new Vector2(rt.sizeDelta.x, 700f);
         }
 
-        heading.enabled = hasDied;
-        score.enabled = hasDied;
-        stars.ForEach(s => s.enabled = hasDied);
+        heading.enabled = hasPassed;
+        score.enabled = hasPassed;
+        stars.ForEach(s => s.enabled = hasPassed);
     }
 }

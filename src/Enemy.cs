@@ -44,7 +44,7 @@ public class Enemy : MonoBehaviour
         DrawMovementPositionBorders drawMovementPositionBorders = GetComponent<DrawMovementPositionBorders>();
         if (drawMovementPositionBorders)
         {
-            drawMovementPositionBorders.GetInitialPosition(this.initialPosition);
+            drawMovementPositionBorders.SetInitialPosition(this.initialPosition);
         }
 
         this.sprite = this.transform.GetChild(0).GetComponent<SpriteRenderer>();

@@ -410,18 +410,18 @@ public class MainMenuScript : MonoBehaviour {
             colorBlindModeIndex = GlobalConstants.ColorBlindModes.Count - 1;
         }
         
-        var colorBlindModeString = (ColorBlindMode) Enum.Parse(typeof(ColorBlindMode), GlobalConstants.ColorBlindModes[colorBlindModeIndex]);
+        var colorBlindMode = (ColorBlindMode) Enum.Parse(typeof(ColorBlindMode), GlobalConstants.ColorBlindModes[colorBlindModeIndex]);
 
-        if (colorBlindModeString == ColorBlindMode.Protonopia_Deuteranopia) {
-            var splitString = colorBlindModeString.ToString().Split('_');
+        if (colorBlindMode == ColorBlindMode.Protonopia_Deuteranopia) {
+            var splitString = colorBlindMode.ToString().Split('_');
             colorBlindModeInputField.text = string.Join(" & ", splitString);
         }
         else {
-            colorBlindModeInputField.text = colorBlindModeString.ToString();
+            colorBlindModeInputField.text = colorBlindMode.ToString();
         }
 
         // Set color blind mode.
-        GameManagerRender.Settings.ColorBlindMode = colorBlindModeString;
+        GameManagerRender.Settings.ColorBlindMode = colorBlindMode;
 
         // Change the background color of the HUD icons.
         SwitchColorScheme();

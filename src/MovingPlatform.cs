@@ -55,7 +55,7 @@ public class MovingPlatform : MonoBehaviour
 
         if (drawMovementPositionBorders)
         {
-            drawMovementPositionBorders.GetInitialPosition(this.initialPosition);
+            drawMovementPositionBorders.SetInitialPosition(this.initialPosition);
         }
     }
 

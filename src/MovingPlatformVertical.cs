@@ -55,7 +55,7 @@ public class MovingPlatformVertical : MonoBehaviour
 
         if (drawMovementPositionBorders)
         {
-            drawMovementPositionBorders.GetInitialPosition(this.initialPosition);
+            drawMovementPositionBorders.SetInitialPosition(this.initialPosition);
         }
     }
 

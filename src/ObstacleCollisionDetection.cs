@@ -31,8 +31,8 @@ public class ObstacleCollisionDetection : MonoBehaviour
     {
         if(collision.gameObject.CompareTag(GlobalConstants.TagPlayer) && gameObject.CompareTag(GlobalConstants.TagSpikes))
         {
-            GameObject e = GameObject.Find(GlobalConstants.TagPlayer);
-            e.GetComponent<PlayerRender>().TakeDamage();
+            GameObject player = GameObject.Find(GlobalConstants.TagPlayer);
+            player.GetComponent<PlayerRender>().TakeDamage();
         }
 
         if(collision.gameObject.CompareTag(GlobalConstants.TagPlayer) && gameObject.CompareTag(GlobalConstants.TagBounce))

@@ -40,9 +40,9 @@ public class PlanetSelectionRender : MonoBehaviour
     /// </summary>
     void Update()
     {
-        int levelPlayed = System.Convert.ToInt32(amountOfStars.text.Split('/')[0]);
+        int shownScore = System.Convert.ToInt32(amountOfStars.text.Split('/')[0]);
 
-        if (GameManagerRender.HighScore.Score != levelPlayed)
+        if (GameManagerRender.HighScore.Score != shownScore)
         {
             UpdatePlanetData();
         }

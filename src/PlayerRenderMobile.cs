@@ -234,12 +234,12 @@ public class PlayerRenderMobile : MonoBehaviour
         // shooting towards the right or left.
         if (vectorAngle > 90f && isFacingRight)
         {
-            RotateMove(180);
+            FlipHorizontally(180);
             isFacingRight = false;
         }
         else if (vectorAngle < 90f && !isFacingRight)
         {
-            RotateMove(-180);
+            FlipHorizontally(-180);
             isFacingRight = true;
         }
 
@@ -467,12 +467,12 @@ public class PlayerRenderMobile : MonoBehaviour
             // Apply animation for facing direction
             if (chosenAngle > 90 && isFacingRight)
             {
-                RotateMove(180);
+                FlipHorizontally(180);
                 isFacingRight = false;
             }
             else if (chosenAngle < 90 && !isFacingRight)
             {
-                RotateMove(-180);
+                FlipHorizontally(-180);
                 isFacingRight = true;
             }
 
@@ -544,10 +544,10 @@ public class PlayerRenderMobile : MonoBehaviour
     /// <summary>
     /// Method alters the sprites facing direction.
     /// </summary>
-    /// <param name="dir">Defines rotation on y-axis.</param>
-    private void RotateMove(int dir)
+    /// <param name="rotation">Defines rotation on y-axis.</param>
+    private void FlipHorizontally(int rotation)
     {
-        transform.Find("Sprite").Rotate(0, dir, 0);
+        transform.Find("Sprite").Rotate(0, rotation, 0);
     }
 
     /// <summary>

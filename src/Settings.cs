@@ -11,7 +11,7 @@ using UnityEngine;
 public class Settings
 {
     #region PRIVATE INSTANCE VARIABLES
-    private bool atuoScroll;
+    private bool autoScroll;
     private ColorBlindMode colorBlindMode;
     private KeyCode interactionKey;
     private KeyCode menuKey;

@@ -19,16 +19,16 @@ public class SpriteCycleParallax : MonoBehaviour
     public Vector2 factor;
 
     // SpriteCycle referencing itself.
-    private SpriteCycle spriteCicle;
+    private SpriteCycle spriteCycle;
     #endregion
 
     #region PRIVATE METHODS
     // Awake is called when this instance is loaded.
     private void Awake()
     {
-        // Set spriteCicle to the parallaxng instance's SpriteCycle instance
+        // Set spriteCycle to the parallaxng instance's SpriteCycle instance
         // component.
-        spriteCicle = GetComponent<SpriteCycle>();
+        spriteCycle = GetComponent<SpriteCycle>();
     }
     // Start is called before the first frame.
     private void Start()
@@ -45,12 +45,12 @@ public class SpriteCycleParallax : MonoBehaviour
     // Update is called once per frame.
     private void Update()
     {
-        // If the target is valid and spriteCicle is valid.
-        if (target && spriteCicle)
+        // If the target is valid and spriteCycle is valid.
+        if (target && spriteCycle)
         {
-            // Set spriteCicle position to target's position x-value
+            // Set spriteCycle position to target's position x-value
             // multiplied by the factor's x-value.
-            spriteCicle.position = target.position.x * factor.x;
+            spriteCycle.position = target.position.x * factor.x;
             // Set localPosition to the parallaxing instance's transform's local
             // position.
             Vector3 localPosition = transform.localPosition;
