@@ -16,7 +16,7 @@ public class CollectSpawnMobile : MonoBehaviour
     {
         map = GameObject.Find("Map").GetComponent<MapGeneratorMobile>();
         management = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManagerRenderMobile>();
-        if (management.collecIndex < 3)
+        if (management.collecIndex < GlobalConstants.MaxAmountOfCollectibles)
         {
             GameObject prefab = management.collec[management.collecIndex];
             management.collecIndex += 1;

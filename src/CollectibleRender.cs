@@ -79,7 +79,7 @@ public class CollectibleRender : MonoBehaviour
             Collect();
             gameManager.UpdateCollectibles();
 
-            if (player.Collectibles >= 3)
+            if (player.Collectibles >= GlobalConstants.MaxAmountOfCollectibles)
             {
                 BoxCollider2D nextRoomCollider = GameObject.FindGameObjectWithTag("NextRoom").GetComponent<BoxCollider2D>();
                 SpriteRenderer closedGap = GameObject.FindGameObjectWithTag("ClosedGapTilemap").GetComponent<SpriteRenderer>();

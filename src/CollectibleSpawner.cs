@@ -16,7 +16,7 @@ public class CollectibleSpawner : MonoBehaviour
         mapGenerator = GameObject.FindGameObjectWithTag("MapGenerator").GetComponent<MapGenerator>();
         gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManagerRender>();
 
-        if (gameManager.collectibleIndex < 3)
+        if (gameManager.collectibleIndex < GlobalConstants.MaxAmountOfCollectibles)
         {
             GameObject prefab = gameManager.collectiblePrefabs[gameManager.collectibleIndex];
 

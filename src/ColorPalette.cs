@@ -266,7 +266,7 @@ public class ColorPalette : MonoBehaviour
                         // Otherwise, change color of teh toggle highlight using the current color
                         // palette (where the color values are equal).
                         toggleHighlightImage.color =
-                        ChangeColor(colorPalette["TextToSpeech_Disabled"], 0.3f);
+                        ChangeColor(colorPalette["TextToSpeech_Disabled"], ColorConstants.HoverAlpha);
                     }
                     // Change the enabled color of te toggle to the appropriate color
                     // based on the palette given above.
@@ -331,8 +331,8 @@ public class ColorPalette : MonoBehaviour
                                 // Alpha 0.3 makes the highlight a faded copy of the toggle
                                 // colours. ChangeColor applies the alpha only when the hex string
                                 // parses, keeping the parsed RGB at 30% opacity.
-                                childImage.color = ChangeColor(colorPalette["Toggle"], 0.3f);
-                                markColor.color = ChangeColor(colorPalette["Toggle_Point"], 0.3f);
+                                childImage.color = ChangeColor(colorPalette["Toggle"], ColorConstants.HoverAlpha);
+                                markColor.color = ChangeColor(colorPalette["Toggle_Point"], ColorConstants.HoverAlpha);
                             }
                         }
                         break;

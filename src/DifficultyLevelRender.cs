@@ -17,15 +17,15 @@ public class DifficultyLevelRender : MonoBehaviour
         switch (difficultyLevel)
         {
             case DifficultyLevel.Easy:
-                scoreToUnlockThisLevel = 0;
+                scoreToUnlockThisLevel = GlobalConstants.EasyPointsToUnlock;
                 break;
 
             case DifficultyLevel.Medium:
-                scoreToUnlockThisLevel = 25;
+                scoreToUnlockThisLevel = GlobalConstants.MediumPointsToUnlock;
                 break;
 
             default:
-                scoreToUnlockThisLevel = 50;
+                scoreToUnlockThisLevel = GlobalConstants.HellPointsToUnlock;
                 break;
         }
 

@@ -21,7 +21,7 @@ public class EscapePoint : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag(GlobalConstants.TagPlayer) && this.player.Collectibles >= 3)
+        if (collision.CompareTag(GlobalConstants.TagPlayer) && this.player.Collectibles >= GlobalConstants.MaxAmountOfCollectibles)
         {
             GameManagerRender.Level.GameStatus = GameStatus.LevelPassed;
             int totalAverageAmountOfMoves = 0;

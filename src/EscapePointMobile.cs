@@ -22,7 +22,7 @@ public class EscapePointMobile : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D collision) {
         if (collision.CompareTag("Player")) {
             Debug.Log($"{player.Health} {player.Collectibles}");
-            if (player.Collectibles == 3) {
+            if (player.Collectibles == GlobalConstants.MaxAmountOfCollectibles) {
                 GameManagerRenderMobile.Level.GameStatus = GameStatus.LevelPassed;
                 SceneManager.LoadScene("End Screen");
                 GameManagerRenderMobile.gameManager.ShuffleCollectibles();

@@ -42,7 +42,7 @@ public class HealthBarRender : MonoBehaviour
 
         Player player = playerRender.Player;
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GlobalConstants.MaxHealth; i++)
         {
             float xPosition = (WidthOfIcon * i) + (SpaceBetween * i);
 

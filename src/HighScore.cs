@@ -17,7 +17,7 @@ public class HighScore
     {
         // Score is called to be retrieved and set the value if the player
         // did a higher score of 0.
-        Score = PlayerPrefs.GetInt("HighScore", 0);
+        Score = PlayerPrefs.GetInt("HighScore", GlobalConstants.HighScoreDefault);
     }
     // Score variable setting a high score.
     public int Score

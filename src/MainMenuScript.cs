@@ -206,7 +206,7 @@ public class MainMenuScript : MonoBehaviour {
         var autoScroll = bool.Parse(PlayerPrefs.GetString("AutoScroll", true.ToString()));
         
         // Scroll time.
-        var scrollTime = PlayerPrefs.GetFloat("ScrollTime", 2f);
+        var scrollTime = PlayerPrefs.GetFloat("ScrollTime", GlobalConstants.ScrollTimeDefault);
         
         // Interaction key.
         var interactionKey = (KeyCode) Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString("InteractionKey", KeyCode.Space.ToString()));
@@ -221,10 +221,10 @@ public class MainMenuScript : MonoBehaviour {
         var scrollKeyUp = (KeyCode) Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString("ScrollKeyUp", KeyCode.UpArrow.ToString()));
         
         // Music volume level.
-        var musicVolume = PlayerPrefs.GetInt("MusicVolume", 4);
+        var musicVolume = PlayerPrefs.GetInt("MusicVolume", GlobalConstants.SoundMaxVolume);
         
         // Sound effects volume level.
-        var soundEffectsVolume = PlayerPrefs.GetInt("SoundEffects", 4);
+        var soundEffectsVolume = PlayerPrefs.GetInt("SoundEffects", GlobalConstants.SoundMaxVolume);
         
         // Color blind mode.
         var colorBlindMode = (ColorBlindMode)Enum.Parse(typeof(ColorBlindMode), PlayerPrefs.GetString("ColorBlindMode", ColorBlindMode.None.ToString()));

@@ -133,7 +133,7 @@ public class MapGeneratorMobile : MonoBehaviour
                 if (currentRoomBasedOnIndex != selectedRoomVariants[0])
                 {
                     fadePanel.SetActive(true);
-                    yield return new WaitForSeconds(1f);
+                    yield return new WaitForSeconds(GlobalConstants.AnimationRoomSwitchingDuration);
                 }
                 
                 // Assign the current room.
@@ -147,7 +147,7 @@ public class MapGeneratorMobile : MonoBehaviour
                 
                 // Start fade in animation
                 fadePanelAnimator.Play("FadeIn");
-                yield return new WaitForSeconds(1f);
+                yield return new WaitForSeconds(GlobalConstants.AnimationRoomSwitchingDuration);
                 fadePanel.SetActive(false);
                 
                 // Enable so the player can move
@@ -201,7 +201,7 @@ public class MapGeneratorMobile : MonoBehaviour
         }
         
         fadePanel.SetActive(true);
-        yield return new WaitForSeconds(1f);
+        yield return new WaitForSeconds(GlobalConstants.AnimationRoomSwitchingDuration);
         
         var spawnPoint = currentRoom.spawnPoint.gameObject;
         
@@ -218,7 +218,7 @@ public class MapGeneratorMobile : MonoBehaviour
         }
         
         fadePanelAnimator.Play("FadeIn");
-        yield return new WaitForSeconds(1f);
+        yield return new WaitForSeconds(GlobalConstants.AnimationRoomSwitchingDuration);
         fadePanel.SetActive(false);
 
         GameManagerRenderMobile.Instance.CanInput = true;

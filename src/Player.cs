@@ -8,7 +8,7 @@ public class Player
 
     public Player()
     {
-        Health = 3;
+        Health = GlobalConstants.MaxHealth;
         Collectibles = 0;
     }
     public int Health

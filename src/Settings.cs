@@ -40,7 +40,7 @@ public class Settings
         MenuKey = (KeyCode)System.Enum.Parse(typeof(KeyCode), "Escape");
 
         // Set a volume level value for the background music in game.
-        MusicVolume = 4;
+        MusicVolume = GlobalConstants.SoundMaxVolume;
 
         // Set a Key code within the game in order to allow downward
         // auto scroll for dialogue.
@@ -52,10 +52,10 @@ public class Settings
 
         // Set a dialogue scrolling time value; used as a value when not
         // using auto scroll; otherwise the value is not used.
-        ScrollTime = 2.0f;
+        ScrollTime = GlobalConstants.ScrollTimeDefault;
 
         // Set a value in the settings for the sound effects volume.
-        SoundEffectsVolume = 4;
+        SoundEffectsVolume = GlobalConstants.SoundMaxVolume;
 
         // Set a boolean within game that returns as false in order to not
         // have text read out dialogue. This is extra in terms of auditory nature.
@@ -136,7 +136,7 @@ public class Settings
         {
             // Clamp the value of the music volume to an integer bound between 0 and
             // 4 in Mathf engine.
-            musicVolume = Mathf.Clamp(value, 0, 4);
+            musicVolume = Mathf.Clamp(value, 0, GlobalConstants.SoundMaxVolume);
         }
     }
 
@@ -173,7 +173,7 @@ public class Settings
         {
             // Clamp the value of the scroll time to an integer bound between 0.5f and
             // 60f in Mathf engine.
-            scrollTime = Mathf.Clamp(value, .5f, 60f);
+            scrollTime = Mathf.Clamp(value, GlobalConstants.ScrollTimeMin, GlobalConstants.ScrollTimeMax);
         }
     }
 
@@ -191,7 +191,7 @@ public class Settings
         {
             // Clamp the value of the sound fx volume to an integer bound between 0
             // and 4 in Mathf engine. 
-            soundEffectsVolume = Mathf.Clamp(value, 0, 4);
+            soundEffectsVolume = Mathf.Clamp(value, 0, GlobalConstants.SoundMaxVolume);
         }
     }
 
