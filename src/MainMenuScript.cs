@@ -245,11 +245,8 @@ public class MainMenuScript : MonoBehaviour {
         scrollTimeInputField.text = GameManagerRender.Settings.ScrollTime.ToString();
         
         if (!didSetAutoScroll) {
-            // Auto scroll toggle group.
-            Toggle[] autoScrollToggles = new Toggle[] { };
-            
-            // Get all toggles of the group.
-            autoScrollToggles = autoScrollToggleGroup.GetComponentsInChildren<Toggle>(true);
+            // Get all toggles of the auto scroll toggle group.
+            Toggle[] autoScrollToggles = autoScrollToggleGroup.GetComponentsInChildren<Toggle>(true);
 
             if (autoScrollToggles.Length > 0) {
                 var autoScroll = GameManagerRender.Settings.AutoScroll;
@@ -477,14 +474,8 @@ public class MainMenuScript : MonoBehaviour {
         // Get the MenuOption script from the parent transform.
         var menuOption = slider.transform.parent.GetComponent<MenuOption>();
         
-        // Create a list to filter out exceeded pip GameObjects.
-        var moddedPips = new List<GameObject>();
-        
-        // Get the last child and turn it into a GameObject.
-        var audioSlider = slider.transform.GetChild(slider.transform.childCount - 1).gameObject;
-
-        // Get a reference to the pips container.
-        var pips = audioSlider.transform;
+        // Get a reference to the pips container, the last child.
+        var pips = slider.transform.GetChild(slider.transform.childCount - 1);
         
         // Get the amount of pips.
         var pipsCount = pips.childCount;
@@ -732,8 +723,7 @@ public class MainMenuScript : MonoBehaviour {
     /// <param name="toggle">Reference to the toggle GameObject.</param>
     public void TogglePoint(Toggle toggle) {
         var childGameObject = toggle.graphic.transform.GetChild(0).gameObject;
-        var toggleState = toggle.isOn;
-        childGameObject.SetActive(toggleState);
+        childGameObject.SetActive(toggle.isOn);
     }
     #endregion
 }

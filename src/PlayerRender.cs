@@ -362,7 +362,7 @@ public class PlayerRender : MonoBehaviour
     {
         //Number of simulated steps along the trajectory
         int steps = 1000;
-        Vector2 gravity = new Vector2(Physics2D.gravity.x, Physics2D.gravity.y);
+        Vector2 gravity = Physics2D.gravity;
 
         // With every tenth step drawn, at most 100 dots appear; steps below y = -4.75 are still
         // simulated but not drawn.

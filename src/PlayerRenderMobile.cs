@@ -347,7 +347,7 @@ public class PlayerRenderMobile : MonoBehaviour
         int numberOfDots = 1000;
 
         // This applies the height of the trajectory paths for the player to traverse.
-        Vector2 gravity = new Vector2(Physics2D.gravity.x, Physics2D.gravity.y);
+        Vector2 gravity = Physics2D.gravity;
         for (int i = 0; i < numberOfDots; i++)
         {
             if(startPos.y >= -4.75)

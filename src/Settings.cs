@@ -34,21 +34,21 @@ public class Settings
         ColorBlindMode = ColorBlindMode.None;
 
         // Set the input key for the game to utilize for well movements & text scrolls.
-        InteractionKey = (KeyCode)System.Enum.Parse(typeof(KeyCode), "Space");
+        InteractionKey = KeyCode.Space;
 
         // Set the input key for the usage of the pause menu in game.
-        MenuKey = (KeyCode)System.Enum.Parse(typeof(KeyCode), "Escape");
+        MenuKey = KeyCode.Escape;
 
         // Set a volume level value for the background music in game.
         MusicVolume = GlobalConstants.SoundMaxVolume;
 
         // Set a Key code within the game in order to allow downward
         // auto scroll for dialogue.
-        ScrollKeyDown = (KeyCode)System.Enum.Parse(typeof(KeyCode), "DownArrow");
+        ScrollKeyDown = KeyCode.DownArrow;
 
         // Set a Key code within the game in order to allow upward
         // auto scroll for dialogue.
-        ScrollKeyUp = (KeyCode)System.Enum.Parse(typeof(KeyCode), "UpArrow");
+        ScrollKeyUp = KeyCode.UpArrow;
 
         // Set a dialogue scrolling time value; used as a value when not
         // using auto scroll; otherwise the value is not used.
@@ -104,8 +104,7 @@ public class Settings
     // more extensive use within the game from player preference; getter/setter.
     public KeyCode InteractionKey
     {
-        // The default constructor parses this from the enum name Space, which gives the same value
-        // as KeyCode.Space; Enum.Parse throws on a name KeyCode does not define.
+        // Defaults to Space.
         get;
         set;
     }
@@ -114,7 +113,7 @@ public class Settings
     // the pause menu within the game.
     public KeyCode MenuKey
     {
-        // Defaults to Escape, parsed the same way.
+        // Defaults to Escape.
         get;
         set;
     }
