@@ -370,7 +370,7 @@ public class AutoScroll : MonoBehaviour
                             break;
                         case MenuOptionType.Toggle:
                             Toggle toggle = SelectedOption.GetComponent<Toggle>();
-                            RemoveHightlightingEffect(toggle.transform);
+                            RemoveHighlightingEffect(toggle.transform);
                             toggle.isOn = true;
                             goBack = true;
 
@@ -386,7 +386,7 @@ public class AutoScroll : MonoBehaviour
                                     {
                                         child.GetComponent<MenuOption>().hasBeenPressed = false;
                                     }
-                                    RemoveHightlightingEffect(child);
+                                    RemoveHighlightingEffect(child);
                                 }
                             }
                             didStartScrolling = false;
@@ -450,7 +450,7 @@ public class AutoScroll : MonoBehaviour
                                         {
                                             toggle.isOn = false;
                                         }
-                                        RemoveHightlightingEffect(toggle.transform);
+                                        RemoveHighlightingEffect(toggle.transform);
                                     }
                                     break;
                             }
@@ -459,7 +459,7 @@ public class AutoScroll : MonoBehaviour
                             for (int i = 0; i < optionsList.Count; i++)
                             {
                                 Transform option = optionsList[i].transform;
-                                RemoveHightlightingEffect(option);
+                                RemoveHighlightingEffect(option);
                             }
                             break;
                     }
@@ -599,7 +599,7 @@ public class AutoScroll : MonoBehaviour
     /// This method is used to remove the highlighting effects of all children of an parent.
     /// </summary>
     /// <param name="option">Parent object.</param>
-    private void RemoveHightlightingEffect(Transform option)
+    private void RemoveHighlightingEffect(Transform option)
     {
         for (int i = 0; i < option.childCount; i++)
         {

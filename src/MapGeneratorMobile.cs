@@ -67,7 +67,7 @@ public class MapGeneratorMobile : MonoBehaviour
     private RoomVariant ChooseRoomVariant(Room room)
     {
         // Make a copy of the list storing the variants.
-        var roomsCopy = new List<RoomVariant>(room.variants);
+        var variants = new List<RoomVariant>(room.variants);
 
         // Choose a variant.
         var index = 0;
@@ -77,16 +77,16 @@ public class MapGeneratorMobile : MonoBehaviour
         while (true)
         {
             // Receive a random number.
-            index = Random.Range(0, roomsCopy.Count);
+            index = Random.Range(0, variants.Count);
 
-            roomVariant = roomsCopy[index];
+            roomVariant = variants[index];
             
             if (!previousChosenRoomVariant || previousChosenRoomVariant.doesFitAllVariants || !previousChosenRoomVariant.variantsThatDoNotFit.Contains(roomVariant))
             {
                 break;
             }
             
-            roomsCopy.Remove(roomVariant);
+            variants.Remove(roomVariant);
         }
 
         previousChosenRoomVariant = roomVariant;
